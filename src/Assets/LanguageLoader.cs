@@ -15,7 +15,7 @@ public class LanguageLoader : MonoBehaviour {
 		
 		GameObject.DontDestroyOnLoad (gameObject);
 		
-		LoadTagArray ();
+		LoadInternationalizationLanguage2 ();
 	}
 	
 	

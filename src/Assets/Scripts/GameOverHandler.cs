@@ -64,7 +64,7 @@ public class GameOverHandler : MonoBehaviour
 		LoadTextFromServer textLoader = new LoadTextFromServer();
 		
 		textLoader._mTextLoaderEvent += TextLoaded;		
-		textLoader.StartTextLoading("http://www.gamestudio-scores.example/score/TopTenScore.aspx?mode=1&ecount=10&order=desc&Gamecode=" , this);		
+		textLoader.StartTextLoading("http://www.gamestudio-scores.example/score/TopTenScore.aspx?mode=1&ecount=10&order=desc&Gamecode=" + SubmitScoreHandler.mGameCode, this);		
 	
 		
 		GameObject.Find("local_top_score_name").GetComponent<Text>().text = LanguageLoader.get_translation_by_key("Name") + " : " + aPlayerName;	
@@ -96,7 +96,7 @@ public class GameOverHandler : MonoBehaviour
 		LoadTextFromServer textLoader = new LoadTextFromServer();
 		
 		textLoader._mTextLoaderEvent += TextLoaded;		
-		textLoader.StartTextLoading("http://www.gamestudio-scores.example/score/TopTenScore.aspx?mode=1&ecount=10&order=desc&Gamecode=" , this);		
+		textLoader.StartTextLoading("http://www.gamestudio-scores.example/score/TopTenScore.aspx?mode=1&ecount=10&order=desc&Gamecode=" + SubmitScoreHandler.mGameCode, this);		
 	
 		
 		GameObject.Find("local_top_score_name").GetComponent<Text>().text = LanguageLoader.get_translation_by_key("Name") + " : " + aPlayerName;	

@@ -106,7 +106,7 @@ public class ElnonorUtilityAndroid
     {
             if (!mIsProcessing)
             {
-                aMonoBehavior.StartCoroutine("ShareAppUrlHandler");
+                aMonoBehavior.StartCoroutine(ShareAppUrlHandler());
             }
     }
 

@@ -58,7 +58,7 @@ public class SubmitScoreHandler : MonoBehaviour {
         mCountryName = PlayerPrefs.GetString(PLAYER_COUNTRY_NAME, "nothing");
         if(!mCountryName.Contains("nothing" ))
         {
-            GameObject.Find("CountryNameField").GetComponent<UnityEngine.UI.InputField>().text = mCountryName;
+            GameObject.Find("ContryNameIf").GetComponent<UnityEngine.UI.InputField>().text = mCountryName;
         }
 
 
@@ -66,7 +66,7 @@ public class SubmitScoreHandler : MonoBehaviour {
 
         if (!mPlayerName.Contains("nothing"))
         {
-            GameObject.Find("PlayerNameField").GetComponent<UnityEngine.UI.InputField>().text = mPlayerName;
+            GameObject.Find("PlayerNameFieldIf").GetComponent<UnityEngine.UI.InputField>().text = mPlayerName;
         }
 
         GameObject.Find("submit_score").GetComponentInChildren<UnityEngine.UI.Text>().text = LanguageLoader.get_translation_by_key("Submit", "Submit");
@@ -191,7 +191,8 @@ public class SubmitScoreHandler : MonoBehaviour {
 
     public void handleDialogButtons(bool aPostiveOrNegative)
     {
-        _mSumbitScoreExitEvent();
+        if (_mSumbitScoreExitEvent != null)
+            _mSumbitScoreExitEvent();
     }
 
 

@@ -1,60 +1,73 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ElnonorStartExitDlgHandler : MonoBehaviour {
+public class EntryExitDialogHandler : MonoBehaviour {
 
 	// Use this for initialization
 	
 	public static bool mIsStartAdsShown = true;
 	
+	public static bool mIsSoundEnable;
+	
 	public TextureLoader mTextureLoader;
 	
-	public delegate void soundButtonDelegate(EAudioEvents aEvent);
+	public delegate void entryExitButtonDelegate(EEntryExitEvent aEvent);
 	
-	public delegate void exitButtonDelegate(bool aStatus);
-	
-	public enum EAudioEvents
+	public enum EEntryExitEvent
 	{
-		ESoundOn,
-		ESoundOff,
-		EDialogExit
+		EButtonYes,
+		EButtonNo,
+		EShowingDlg,
+		EAdsClicked
 	};
 	
-	public static event soundButtonDelegate mSoundDialogEvent;
+	public static event entryExitButtonDelegate _OnEntryButtonClickEvent;
 	
-	public static event exitButtonDelegate mExitDialogEvent;
+	public static event entryExitButtonDelegate _OnExitButtonClickEvent;
+	
+	static void RaiseEvent(entryExitButtonDelegate aEvent, EEntryExitEvent aValue)
+	{
+		if(aEvent != null)
+		{
+			aEvent(aValue);
+		}
+	}
+	
+	public static bool IsDialogVisible()
+	{
+		return mGameObjectStatic != null && mGameObjectStatic.activeSelf;
+	}
 	
 	void Start () {
 	
-		if(mEntryExitDialog == null)
+		if(mGameObjectStatic == null)
 		{
-			mEntryExitDialog = GameObject.Find("ElnonorExitEntryDialog");
+			mGameObjectStatic = GameObject.Find("ElnonorExitEntryDialog");
 			showStartAds();
 		}
 		else
 		{
-			mSoundDialogEvent( EAudioEvents.EDialogExit );
-			mEntryExitDialog.SetActive(false);
+			mGameObjectStatic.SetActive(false);
 		}
 	}
 	
-	public static GameObject mEntryExitDialog;
+	public static GameObject mGameObjectStatic;
 	
 	 void showStartAds()
 	{
 			
 		if(mIsStartAdsShown == false)
 		{
-			mEntryExitDialog.SetActive(false);
-			mSoundDialogEvent( EAudioEvents.EDialogExit );
+			mGameObjectStatic.SetActive(false);
 		}
 		else
 		{
-			mEntryExitDialog.SetActive(true);
+			mGameObjectStatic.SetActive(true);
 			GameObject.Find("elnonor_dialog_yes").GetComponentInChildren<Text>().text = LanguageLoader.get_translation_by_key(LanguageLoader.yes);
 			GameObject.Find("elnonor_dialog_no").GetComponentInChildren<Text>().text = LanguageLoader.get_translation_by_key(LanguageLoader.no);
 			GameObject.Find("EntryExitDlgText").GetComponentInChildren<Text>().text = LanguageLoader.get_translation_by_key(LanguageLoader.enable_sound);
 			loadTexture();
+			RaiseEvent(_OnEntryButtonClickEvent, EEntryExitEvent.EShowingDlg);
 			
 			
 		}
@@ -64,11 +77,11 @@ public class ElnonorStartExitDlgHandler : MonoBehaviour {
 	public bool DeactivateDialogIfActive()
 	{
 		
-		if ( mEntryExitDialog != null  )
+		if ( mGameObjectStatic != null  )
 		{
-			if (mEntryExitDialog.activeSelf)
+			if (mGameObjectStatic.activeSelf)
 			{
-				mEntryExitDialog.SetActive(false);
+				mGameObjectStatic.SetActive(false);
 				return true;
 			}
 			else
@@ -107,15 +120,16 @@ public class ElnonorStartExitDlgHandler : MonoBehaviour {
 	
 	
 	
-	public void showExitAds()
+	public void ShowExitDialog()
 	{
-		mEntryExitDialog.SetActive(true);
+		mGameObjectStatic.SetActive(true);
 		GameObject.Find("elnonor_dialog_yes").GetComponentInChildren<Text>().text = LanguageLoader.get_translation_by_key(LanguageLoader.yes);
 		GameObject.Find("elnonor_dialog_no").GetComponentInChildren<Text>().text = LanguageLoader.get_translation_by_key(LanguageLoader.no);
 		
 		GameObject.Find("EntryExitDlgText").GetComponentInChildren<Text>().text = LanguageLoader.get_translation_by_key(LanguageLoader.exit_game);
 		
 		loadTexture();
+		RaiseEvent(_OnExitButtonClickEvent, EEntryExitEvent.EShowingDlg);
 	}
 	
 	
@@ -158,21 +172,20 @@ public class ElnonorStartExitDlgHandler : MonoBehaviour {
 		
 		case 1:
 			// download app using url
-			mEntryExitDialog.SetActive(false);
-			GameObject TextureLoadGameObject = GameObject.FindGameObjectWithTag("textureloadertag");
-			TextureLoadGameObject.GetComponent<TextureLoader>().OpenUrlOnClick();
+			mGameObjectStatic.SetActive(false);
+			RaiseEvent(_OnEntryButtonClickEvent, EEntryExitEvent.EAdsClicked);
 			break;
 		case 2:
 			// Close dialog with sound on.
-			mEntryExitDialog.SetActive(false);
-			mSoundDialogEvent( EAudioEvents.ESoundOn );
+			mGameObjectStatic.SetActive(false);
+			RaiseEvent(_OnEntryButtonClickEvent, EEntryExitEvent.EButtonYes);
 			GameObject TextureLoadGameObject2 = GameObject.FindGameObjectWithTag("textureloadertag");
 			TextureLoadGameObject2.GetComponent<TextureLoader>().reloadTexture();
 			break;
 		case 3:
 			// Destroy dialog and play game.
-			mEntryExitDialog.SetActive(false);
-			mSoundDialogEvent( EAudioEvents.ESoundOff );
+			mGameObjectStatic.SetActive(false);
+			RaiseEvent(_OnEntryButtonClickEvent, EEntryExitEvent.EButtonNo);
 			GameObject TextureLoadGameObject3 = GameObject.FindGameObjectWithTag("textureloadertag");
 			TextureLoadGameObject3.GetComponent<TextureLoader>().reloadTexture();			
 			break;
@@ -187,15 +200,15 @@ public class ElnonorStartExitDlgHandler : MonoBehaviour {
 			
 			case 1:
 				// download app using url
-				mEntryExitDialog.SetActive(false);
+				mGameObjectStatic.SetActive(false);
 				GameObject TextureLoadGameObject = GameObject.FindGameObjectWithTag("textureloadertag");
 				TextureLoadGameObject.GetComponent<TextureLoader>().OpenUrlOnClick();
 				
 				break;
 			case 2:
 				// Confirm exit.
-				mEntryExitDialog.SetActive(false);
-				mExitDialogEvent( true );
+				mGameObjectStatic.SetActive(false);
+				RaiseEvent(_OnExitButtonClickEvent, EEntryExitEvent.EButtonYes);
 				GameObject TextureLoadGameObject2 = GameObject.FindGameObjectWithTag("textureloadertag");
 				TextureLoadGameObject2.GetComponent<TextureLoader>().reloadTexture();
 		
@@ -204,8 +217,8 @@ public class ElnonorStartExitDlgHandler : MonoBehaviour {
 				break;
 			case 3:
 				// Destroy dialog. NORMAL EXIT.
-				mEntryExitDialog.SetActive(false);
-				mExitDialogEvent( false );
+				mGameObjectStatic.SetActive(false);
+				RaiseEvent(_OnExitButtonClickEvent, EEntryExitEvent.EButtonNo);
 				GameObject TextureLoadGameObject3 = GameObject.FindGameObjectWithTag("textureloadertag");
 				TextureLoadGameObject3.GetComponent<TextureLoader>().reloadTexture();
 		
