@@ -3,7 +3,6 @@ using Xunit;
 // The game play: running, coins, jumps, states, the two ends of a run, pause, restart, next level, exit and gift.
 public class GamePlayTests
 {
-	const string GAME = "wait 8\ncall MainMenuHandler.ButtonClicked 1\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n";
 	const string GAME_WITH_SOUND = "wait 8\ncall EntryExitDialogHandler.buttonClicked 2\ncall MainMenuHandler.ButtonClicked 1\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n";
 
 	static string Coins(int aCoins)
@@ -14,7 +13,7 @@ public class GamePlayTests
 	[Fact]
 	public void TapStartsTheRunAndItsTimer()
 	{
-		string lOutput = Play.Run(GAME + "show TapToStart\ntap\nwait 1\nshow TapToStart\nshow TimeText\nshow HelpText\n");
+		string lOutput = Play.Run(Play.GAME + "show TapToStart\ntap\nwait 1\nshow TapToStart\nshow TimeText\nshow HelpText\n");
 		Assert.Contains("TapToStart: active", lOutput);
 		Assert.Contains("TapToStart: inactive", lOutput);
 		Assert.Contains("TimeText: active (0, 0, 0) text \"00 : 02\"", lOutput);
@@ -25,7 +24,7 @@ public class GamePlayTests
 	public void CoinAddsToTheScoreAndUnlocksTheNextLevel()
 	{
 		string lPrefs = Coins(SelectLevelHandler.SECOND_LEVEL_COINS - 1);
-		string lOutput = Play.Run(GAME + "tap\ntrigger Coin\nshow ScoreText\nshow LevelUnlockImage\n", "--prefs", lPrefs);
+		string lOutput = Play.Run(Play.GAME + "tap\ntrigger Coin\nshow ScoreText\nshow LevelUnlockImage\n", "--prefs", lPrefs);
 		Assert.Contains("ScoreText: active (0, 0, 0) text \"01\"", lOutput);
 		Assert.Contains("LevelUnlockImage: active (0, 0, 0) text \"Second level unlocked\"", lOutput);
 		Assert.Contains("\"BestScores\":" + SelectLevelHandler.SECOND_LEVEL_COINS, System.IO.File.ReadAllText(lPrefs));
@@ -34,7 +33,7 @@ public class GamePlayTests
 	[Fact]
 	public void SwipeDownFallsAndAJumpTriggerMakesTheTapJump()
 	{
-		string lOutput = Play.Run(GAME + "tap\nswipe down\nshow Player\nshow HelpText\ncall AnimationEventHandler.JumpAnimationOverHandler\ntrigger LongJump\ntap\nshow Player\n");
+		string lOutput = Play.Run(Play.GAME + "tap\nswipe down\nshow Player\nshow HelpText\ncall AnimationEventHandler.JumpAnimationOverHandler\ntrigger LongJump\ntap\nshow Player\n");
 		Assert.Contains("Player: active (0, 0, 0) anim ShortDown", lOutput);
 		Assert.Contains("text \"Tap or swipe upward to jump\"", lOutput);
 		Assert.Contains("Player: active (0, 0, 0) anim LongJump", lOutput);
@@ -43,7 +42,7 @@ public class GamePlayTests
 	[Fact]
 	public void ObstacleEndsTheRunWithTheGameOverPopup()
 	{
-		string lOutput = Play.Run(GAME + "tap\ntrigger Coin\nwait 2\ntrigger Obstacle\nwait 2\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow GameCanvas\nshow\nshow OverSubmittButton\n");
+		string lOutput = Play.Run(Play.GAME + "tap\ntrigger Coin\nwait 2\ntrigger Obstacle\nwait 2\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow GameCanvas\nshow\nshow OverSubmittButton\n");
 		Assert.Contains("ad: interstitial\nGameCanvas: active", lOutput);
 		Assert.Contains("TitleText: active (0, 0, 0) text \"GAME OVER\"", lOutput);
 		Assert.Contains("CurrentScoreText: active (0, 0, 0) text \"Current Coins: 01\"", lOutput);
@@ -64,7 +63,7 @@ public class GamePlayTests
 	[Fact]
 	public void BackKeyPausesAndResumeCountsDown()
 	{
-		string lOutput = Play.Run(GAME + "tap\nwait 1\nkey Escape\nwait 2\nshow TitleText\nshow TimeText\ncall GamePlayHandler.ButtonClicked 2\nshow ResumePlay\nwait 1\nshow ResumePlay\nwait 1\nshow ResumePlay\nwait 1\nshow ResumePlay\nwait 2\nshow TimeText\n");
+		string lOutput = Play.Run(Play.GAME + "tap\nwait 1\nkey Escape\nwait 2\nshow TitleText\nshow TimeText\ncall GamePlayHandler.ButtonClicked 2\nshow ResumePlay\nwait 1\nshow ResumePlay\nwait 1\nshow ResumePlay\nwait 1\nshow ResumePlay\nwait 2\nshow TimeText\n");
 		Assert.Contains("TitleText: active (0, 0, 0) text \"GAME PAUSE\" black\nTimeText: active (0, 0, 0) text \"00 : 02\"", lOutput);
 		Assert.Contains("text \"3\"", lOutput);
 		Assert.Contains("text \"2\"", lOutput);
@@ -76,14 +75,14 @@ public class GamePlayTests
 	[Fact]
 	public void RestartStartsTheLevelAgain()
 	{
-		string lOutput = Play.Run(GAME + "tap\ntrigger Coin\nwait 2\ncall GamePlayHandler.ButtonClicked 4\nwait 0.5\nshow ScoreText\nshow TimeText\nshow TapToStart\n");
+		string lOutput = Play.Run(Play.GAME + "tap\ntrigger Coin\nwait 2\ncall GamePlayHandler.ButtonClicked 4\nwait 0.5\nshow ScoreText\nshow TimeText\nshow TapToStart\n");
 		Assert.Contains("ScoreText: active (0, 0, 0) text \"00\" black\nTimeText: active (0, 0, 0) text \"00 : 00\" black\nTapToStart: active", lOutput);
 	}
 
 	[Fact]
 	public void LastStateCompletesTheLevelAndNextStartsTheNextLevel()
 	{
-		string lOutput = Play.Run(GAME + "tap\nwait 440\ntrigger Complete\nwait 2\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow TitleText\nshow NextButton\ncall GamePlayHandler.ButtonClicked 3\nwait 1\nshow WelcomeText\n", "--prefs", Coins(SelectLevelHandler.SECOND_LEVEL_COINS));
+		string lOutput = Play.Run(Play.GAME + "tap\nwait 440\ntrigger Complete\nwait 2\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow TitleText\nshow NextButton\ncall GamePlayHandler.ButtonClicked 3\nwait 1\nshow WelcomeText\n", "--prefs", Coins(SelectLevelHandler.SECOND_LEVEL_COINS));
 		Assert.Contains("ad: interstitial\nTitleText: active (0, 0, 0) text \"LEVEL COMPLETE\" black\nNextButton: active", lOutput);
 		Assert.Contains("WelcomeText: active (0, 0, 0) text \"Welcome to Mumbai\"", lOutput);
 	}
@@ -91,7 +90,7 @@ public class GamePlayTests
 	[Fact]
 	public void ExitReturnsToTheSelectionAndGiftOpensTheWallApp()
 	{
-		string lOutput = Play.Run(GAME + "call GamePlayHandler.ButtonClicked 5\ncall GamePlayHandler.ButtonClicked 0\n");
+		string lOutput = Play.Run(Play.GAME + "call GamePlayHandler.ButtonClicked 5\ncall GamePlayHandler.ButtonClicked 0\n");
 		Assert.Contains("ad: wall app", lOutput);
 		Assert.EndsWith("scene: Selection_Scene\n", lOutput);
 	}
@@ -99,7 +98,7 @@ public class GamePlayTests
 	[Fact]
 	public void PauseStillOpensWhenTheLevelIsStartedAgain()
 	{
-		string lOutput = Play.Run(GAME + "call GamePlayHandler.ButtonClicked 0\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\ntap\nkey Escape\nwait 0.5\nshow GameCanvas\nshow TitleText\n");
+		string lOutput = Play.Run(Play.GAME + "call GamePlayHandler.ButtonClicked 0\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\ntap\nkey Escape\nwait 0.5\nshow GameCanvas\nshow TitleText\n");
 		Assert.Contains("GameCanvas: active (0, 0, 0)\nTitleText: active (0, 0, 0) text \"GAME PAUSE\"", lOutput);
 	}
 }

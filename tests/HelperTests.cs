@@ -5,13 +5,10 @@ using Xunit;
 // The studio's helper scripts, called as a game calls them.
 public class HelperTests
 {
-	const string MENU = "wait 8\n";
-	const string GAME = "wait 8\ncall MainMenuHandler.ButtonClicked 1\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n";
-
 	[Fact]
 	public void AlertHandlerPluginReachesThePhone()
 	{
-		string lOutput = Play.Run(MENU + @"call AlertHandlerPlugin.showMsg Hello
+		string lOutput = Play.Run(Play.MENU + @"call AlertHandlerPlugin.showMsg Hello
 			call AlertHandlerPlugin.showMsg Later 3000
 			call AlertHandlerPlugin.showMsgInLoop Again
 			call AlertHandlerPlugin.showProgressBarDialog Loading
@@ -36,28 +33,28 @@ public class HelperTests
 	[Fact]
 	public void ElnonorUtilityAndroidNamesTheGameAndShares()
 	{
-		string lOutput = Play.Run(MENU + "call ElnonorUtilityAndroid.IsPackageInstalled com.example.other\ncall ElnonorUtilityAndroid.GetPackageName\ncall ElnonorUtilityAndroid.GetGameName\ncall ElnonorUtilityAndroid.ShareApUrl MainMenuHandler\n");
+		string lOutput = Play.Run(Play.MENU + "call ElnonorUtilityAndroid.IsPackageInstalled com.example.other\ncall ElnonorUtilityAndroid.GetPackageName\ncall ElnonorUtilityAndroid.GetGameName\ncall ElnonorUtilityAndroid.ShareApUrl MainMenuHandler\n");
 		Assert.Contains("= False\n= com.example.modirun2019\n= Modi Run 2019\nshare: Game for You | Hi! sharing you awesome game Modi Run 2019. https://market://details?id=com.example.modirun2019\n", lOutput);
 	}
 
 	[Fact]
 	public void UnityAdsManagerShowsThreeAdsAtMost()
 	{
-		string lOutput = Play.Run(MENU + "add Ads UnityAdsManager\ncall UnityAdsManager.ShowAd\ncall UnityAdsManager.ShowAd\ncall UnityAdsManager.ShowAd\ncall UnityAdsManager.ShowAd\n");
+		string lOutput = Play.Run(Play.MENU + "add Ads UnityAdsManager\ncall UnityAdsManager.ShowAd\ncall UnityAdsManager.ShowAd\ncall UnityAdsManager.ShowAd\ncall UnityAdsManager.ShowAd\n");
 		Assert.Equal(3, Regex.Matches(lOutput, "progress: Please wait...").Count);
 	}
 
 	[Fact]
 	public void LoadingScreensLoadTheirFrames()
 	{
-		string lOutput = Play.Run(MENU + "add Loading LoadingProgress\nadd Loading2 LoadingScreen\nwait 1\n");
+		string lOutput = Play.Run(Play.MENU + "add Loading LoadingProgress\nadd Loading2 LoadingScreen\nwait 1\n");
 		Assert.DoesNotContain("error:", lOutput);
 	}
 
 	[Fact]
 	public void AudioPlayersPlayWhatAPersonHears()
 	{
-		string lOutput = Play.Run(GAME + @"call AudioPlayerHandler.PlayMusic 1 true
+		string lOutput = Play.Run(Play.GAME + @"call AudioPlayerHandler.PlayMusic 1 true
 			call AudioPlayerHandler.changePitchAndPlay 1.5 2 true
 			call AudioPlayerHandler.StopMusic
 			call AudioPlayerHandler.PlayOneShotAudio 3
@@ -66,14 +63,14 @@ public class HelperTests
 			");
 		Assert.Contains("sound: AudioSourceForEvents plays effect2 loop\nsound: AudioSourceForEvents stops\nsound: AudioSourceForEvents plays effect3 loop\nsound: AudioSourceForEvents stops\nsound: AudioSourceForEvents plays effect4\n= False\n", lOutput);
 		Assert.DoesNotContain("OneShotAudioPlayer", lOutput);
-		lOutput = Play.Run(MENU + "call EntryExitDialogHandler.buttonClicked 2\ncall BackgroundMusicHandler.IsPlaying\ncall OneShotAudioPlayer.PlayOneShot 0\n");
+		lOutput = Play.Run(Play.MENU + "call EntryExitDialogHandler.buttonClicked 2\ncall BackgroundMusicHandler.IsPlaying\ncall OneShotAudioPlayer.PlayOneShot 0\n");
 		Assert.Contains("= True\nsound: OneShotAudioPlayer plays click1\n", lOutput);
 	}
 
 	[Fact]
 	public void MoversGoLeftWhileTheGameRunsAndStopWithIt()
 	{
-		string lOutput = Play.Run(GAME + @"add Cutter MoveCutter
+		string lOutput = Play.Run(Play.GAME + @"add Cutter MoveCutter
 			tap
 			wait 2
 			show CloudImage_1
@@ -100,7 +97,7 @@ public class HelperTests
 	[Fact]
 	public void JumpAnimationEndPutsThePlayerBackToRunning()
 	{
-		string lOutput = Play.Run(GAME + "tap\ntap\nshow Player\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow Player\n");
+		string lOutput = Play.Run(Play.GAME + "tap\ntap\nshow Player\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow Player\n");
 		Assert.Contains("Player: active (0, 0, 0) anim Flying", lOutput);
 		Assert.EndsWith("Player: active (0, 0, 0) anim Run\n", lOutput);
 	}

@@ -6,6 +6,9 @@ using System.Linq;
 
 static class Play
 {
+	public const string MENU = "wait 8\n";
+	public const string GAME = "wait 8\ncall MainMenuHandler.ButtonClicked 1\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n";
+
 	public static string Run(string aCommands, params string[] aArgs)
 	{
 		string lError;

@@ -4,8 +4,6 @@ using Xunit;
 // The studio's servers: votes, scores, flags, ad settings and promos, through the game's own screens.
 public class ServerTests
 {
-	const string GAME = "wait 8\ncall MainMenuHandler.ButtonClicked 1\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n";
-
 	static string Submit(int aScore, string aName = "Bob")
 	{
 		return "call SubmitScoreHandler.showSubmitScoreDialog " + aScore + "\ntype PlayerNameFieldIf " + aName + "\ntype ContryNameIf India\ncall SubmitScoreHandler.buttonClicked 1\nwait 0.1\nanswer yes\n";
@@ -22,7 +20,7 @@ public class ServerTests
 	[Fact]
 	public void SubmitScoreDialogRefusesEmptyFieldsThenGivesTheRank()
 	{
-		string lOutput = Play.Run(GAME + @"tap
+		string lOutput = Play.Run(Play.GAME + @"tap
 			wait 1
 			trigger Obstacle
 			wait 2
@@ -48,15 +46,15 @@ public class ServerTests
 	public void SavedNameAndCountryFillTheDialog()
 	{
 		string lPrefs = Play.Prefs();
-		Play.Run(GAME + Submit(20), "--prefs", lPrefs);
-		string lOutput = Play.Run(GAME + "call SubmitScoreHandler.showSubmitScoreDialog 5\nshow PlayerNameFieldIf\nshow ContryNameIf\n", "--prefs", lPrefs);
+		Play.Run(Play.GAME + Submit(20), "--prefs", lPrefs);
+		string lOutput = Play.Run(Play.GAME + "call SubmitScoreHandler.showSubmitScoreDialog 5\nshow PlayerNameFieldIf\nshow ContryNameIf\n", "--prefs", lPrefs);
 		Assert.Contains("PlayerNameFieldIf: active (0, 0, 0) input \"Bob\"\nContryNameIf: active (0, 0, 0) input \"India\"", lOutput);
 	}
 
 	[Fact]
 	public void RankMessagesForFirstTopTenAndNotPlaced()
 	{
-		string lCommands = GAME + Submit(100) + Submit(100);
+		string lCommands = Play.GAME + Submit(100) + Submit(100);
 		for (int i = 0; i < 8; i++)
 		{
 			lCommands += Submit(100);
@@ -70,13 +68,13 @@ public class ServerTests
 	[Fact]
 	public void CancelClosesTheSubmitDialog()
 	{
-		Assert.Contains("SubmitScoreDlg: inactive", Play.Run(GAME + "call SubmitScoreHandler.showSubmitScoreDialog 5\ncall SubmitScoreHandler.buttonClicked 2\nshow SubmitScoreDlg\n"));
+		Assert.Contains("SubmitScoreDlg: inactive", Play.Run(Play.GAME + "call SubmitScoreHandler.showSubmitScoreDialog 5\ncall SubmitScoreHandler.buttonClicked 2\nshow SubmitScoreDlg\n"));
 	}
 
 	[Fact]
 	public void CountryListPutsThePickedCountryInTheDialog()
 	{
-		string lOutput = Play.Run(GAME + "call SubmitScoreHandler.showSubmitScoreDialog 5\ncall SubmitScoreHandler.buttonClicked 3\nanswer India\nwait 0.5\nshow ContryNameIf\n");
+		string lOutput = Play.Run(Play.GAME + "call SubmitScoreHandler.showSubmitScoreDialog 5\ncall SubmitScoreHandler.buttonClicked 3\nanswer India\nwait 0.5\nshow ContryNameIf\n");
 		Assert.Contains("countries:\n", lOutput);
 		Assert.Contains("ContryNameIf: active (0, 0, 0) input \"India\"", lOutput);
 	}
@@ -84,7 +82,7 @@ public class ServerTests
 	[Fact]
 	public void LeaderboardShowsTheTopTenWithFlagsAndItsTabs()
 	{
-		string lOutput = Play.Run(GAME + Submit(42, "ann_the_long_named_runner") + @"call GamePlayHandler.ButtonClicked 0
+		string lOutput = Play.Run(Play.GAME + Submit(42, "ann_the_long_named_runner") + @"call GamePlayHandler.ButtonClicked 0
 			key Escape
 			wait 0.1
 			call MainMenuHandler.ButtonClicked 6
@@ -107,7 +105,7 @@ public class ServerTests
 	public void TopScorerFetcherLogsTheGamesBestScore()
 	{
 		string lLog;
-		Play.Run(GAME + Submit(77) + "call GamePlayHandler.ButtonClicked 0\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n", out lLog);
+		Play.Run(Play.GAME + Submit(77) + "call GamePlayHandler.ButtonClicked 0\ncall SelectLevelHandler.ButtonClicked 1\nwait 0.1\n", out lLog);
 		Assert.EndsWith("\n77\n", lLog.Replace("\r", string.Empty));
 	}
 
