@@ -47,7 +47,6 @@ namespace android.content
 		public const string EXTRA_TEXT = "android.intent.extra.TEXT";
 
 		public string mAction;
-		public string mType;
 		public Dictionary<string, string> mExtras = new Dictionary<string, string>();
 
 		public Intent setAction(string aAction)
@@ -58,7 +57,6 @@ namespace android.content
 
 		public Intent setType(string aType)
 		{
-			mType = aType;
 			return this;
 		}
 

@@ -153,11 +153,8 @@ namespace UnityEngine
 	// A C# callback that the Java side calls by method name.
 	public class AndroidJavaProxy
 	{
-		public readonly string javaInterface;
-
 		public AndroidJavaProxy(string aJavaInterface)
 		{
-			javaInterface = aJavaInterface;
 		}
 
 		public virtual AndroidJavaObject Invoke(string aMethodName, object[] aArgs)

@@ -30,17 +30,14 @@ namespace UnityEngine
 	[System.Flags]
 	public enum RigidbodyConstraints2D
 	{
-		None = 0,
 		FreezePositionX = 1,
-		FreezePositionY = 2,
 		FreezeRotation = 4,
 		FreezeAll = 7
 	}
 
 	public enum ForceMode2D
 	{
-		Force,
-		Impulse
+		Impulse = 1
 	}
 
 	public class Rigidbody2D : Component

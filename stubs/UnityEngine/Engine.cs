@@ -20,7 +20,7 @@ namespace UnityEngine
 		public static Dictionary<string, Action> mScenes = new Dictionary<string, Action>();
 		public static TextWriter mOutput = Console.Out;
 		public static bool mQuit;
-		public static int mFrame;
+		internal static int mFrame;
 
 		internal static string mPendingScene;
 		internal static List<GameObject> mObjects = new List<GameObject>();
@@ -108,7 +108,6 @@ namespace UnityEngine
 					Object.DestroyImmediate(lObject);
 				}
 			}
-			mCoroutines.RemoveAll(c => c.mOwner.IsDestroyed());
 			Print("scene: " + lName);
 			mScenes[lName]();
 		}

@@ -179,9 +179,7 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended = 3
 	}
 
 	public struct Touch
