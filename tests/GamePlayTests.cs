@@ -70,6 +70,8 @@ public class GamePlayTests
 		Assert.Contains("text \"1\"", lOutput);
 		Assert.Contains("ResumePlay: active (0, 0, 0) text \"GO!\"", lOutput);
 		Assert.Contains("TimeText: active (0, 0, 0) text \"00 : 03\"", lOutput);
+		lOutput = Play.Run(Play.GAME + "tap\nwait 1\nkey Escape 0.3\nwait 0.5\nshow TitleText\n");
+		Assert.EndsWith("TitleText: active (0, 0, 0) text \"GAME PAUSE\" black\n", lOutput);
 	}
 
 	[Fact]
@@ -84,6 +86,8 @@ public class GamePlayTests
 	{
 		string lOutput = Play.Run(Play.GAME + "tap\nwait 440\ntrigger Complete\nwait 2\ncall AnimationEventHandler.JumpAnimationOverHandler\nshow TitleText\nshow NextButton\ncall GamePlayHandler.ButtonClicked 3\nwait 1\nshow WelcomeText\n", "--prefs", Coins(SelectLevelHandler.SECOND_LEVEL_COINS));
 		Assert.Contains("ad: interstitial\nTitleText: active (0, 0, 0) text \"LEVEL COMPLETE\" black\nNextButton: active", lOutput);
+		Assert.Contains("WelcomeText: active (0, 0, 0) text \"Welcome to Mumbai\"", lOutput);
+		lOutput = Play.Run(Play.MENU + "call MainMenuHandler.ButtonClicked 1\ncall SelectLevelHandler.ButtonClicked 2\nwait 0.1\ntap\nwait 4200\ntrigger Complete\nwait 2\ncall AnimationEventHandler.JumpAnimationOverHandler\ncall GamePlayHandler.ButtonClicked 3\nwait 1\nshow WelcomeText\n", "--prefs", Coins(SelectLevelHandler.SECOND_LEVEL_COINS));
 		Assert.Contains("WelcomeText: active (0, 0, 0) text \"Welcome to Mumbai\"", lOutput);
 	}
 

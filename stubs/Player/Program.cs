@@ -71,7 +71,13 @@ static class Program
 				GameObject.Find(aWords[1]).AddComponent(GameType(aWords[2]));
 				break;
 			case "key":
-				Input.mKeys.Add((KeyCode)Enum.Parse(typeof(KeyCode), aWords[1]));
+				KeyCode lKey = (KeyCode)Enum.Parse(typeof(KeyCode), aWords[1]);
+				Input.mKeys.Add(lKey);
+				for (int i = aWords.Count > 2 ? (int)Math.Round(double.Parse(aWords[2], CultureInfo.InvariantCulture) / Engine.FRAME_TIME) : 0; i > 0; i--)
+				{
+					Engine.RunFrame();
+					Input.mHeldKeys.Add(lKey);
+				}
 				break;
 			case "tap":
 			case "swipe":

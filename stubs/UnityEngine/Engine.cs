@@ -88,6 +88,7 @@ namespace UnityEngine
 			mToDestroy.Clear();
 			mScripts.RemoveAll(s => s.IsDestroyed());
 			Input.mKeys.Clear();
+			Input.mHeldKeys.Clear();
 			Input.mTouches.Clear();
 			mFrame++;
 		}

@@ -192,6 +192,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static List<KeyCode> mKeys = new List<KeyCode>();
+		// Keys still held down from an earlier frame: GetKey, not GetKeyDown.
+		public static List<KeyCode> mHeldKeys = new List<KeyCode>();
 		public static List<Touch> mTouches = new List<Touch>();
 
 		public static int touchCount
@@ -206,7 +208,7 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode aKey)
 		{
-			return mKeys.Contains(aKey);
+			return mKeys.Contains(aKey) || mHeldKeys.Contains(aKey);
 		}
 
 		public static Touch GetTouch(int aIndex)

@@ -277,7 +277,7 @@ public class GamePlayHandler : MonoBehaviour
 
 	private void Update ()
 	{
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (mIsEscape) {
 				return;
 			}
@@ -817,9 +817,9 @@ public class GamePlayHandler : MonoBehaviour
 
 			case BUTTON_NEXT:
 				int totalCoins = GetTotalCoins ();
-				if (totalCoins >= SelectLevelHandler.SECOND_LEVEL_COINS && totalCoins < SelectLevelHandler.THIRD_LEVEL_COINS) {
+				if (totalCoins >= SelectLevelHandler.SECOND_LEVEL_COINS && totalCoins < SelectLevelHandler.THIRD_LEVEL_COINS && mSelectedLevel < 2) {
 					mSelectedLevel++;
-				} else if (totalCoins >= SelectLevelHandler.THIRD_LEVEL_COINS && totalCoins < SelectLevelHandler.FOURTH_LEVEL_COINS) {
+				} else if (totalCoins >= SelectLevelHandler.THIRD_LEVEL_COINS && totalCoins < SelectLevelHandler.FOURTH_LEVEL_COINS && mSelectedLevel < 3) {
 					mSelectedLevel++;
 				} else if (totalCoins >= SelectLevelHandler.FOURTH_LEVEL_COINS) {
 					mSelectedLevel++;
