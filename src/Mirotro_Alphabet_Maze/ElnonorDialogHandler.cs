@@ -40,7 +40,7 @@ public class ElnonorDialogHandler {
 		jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.utility.AlertDialogHandler");
         AndroidJavaObject jj2 = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-        jo.Call ("showAlertDialogOneButton", jj2, new ElnonorDialogHandlerCallback() , aPositiveTitle, aNegativeTitle, aMsgTitle, aMsg) ;
+        jo.Call ("showAlertDialogTwoButton", jj2, new ElnonorDialogHandlerCallback() , aPositiveTitle, aNegativeTitle, aMsgTitle, aMsg) ;
 	
 	}
 	

@@ -114,6 +114,7 @@ public class EntryExitDialogHandler : MonoBehaviour {
 		lImageObject.sprite = Sprite.Create(LocalTexture, new Rect(0.0f, 0.0f, LocalTexture.width, LocalTexture.height),
         					new Vector2(0.5f, 0.5f));
 		
+		mTextureLoader.mTextureLoadEvent -= TextureLoaded;
 		mTextureLoader.mTextureLoadEvent += TextureLoaded;
 		
 	}

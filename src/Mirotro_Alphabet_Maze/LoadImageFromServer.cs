@@ -35,6 +35,10 @@ public class LoadImageFromServer {
 		}
 		catch ( System.Exception e )
 		{
+			if ( _mTextureLoaderEvent != null )
+			{
+				_mTextureLoaderEvent( null );
+			}
 		}
 		
 	}
@@ -64,6 +68,7 @@ public class LoadImageFromServer {
 				
 			}
 			
+			www.Dispose();
 			mMonoBehaviour.StopCoroutine("DownloadStaticTexture");
 				
 		} 

@@ -14,11 +14,6 @@ namespace com.outsource.utility
 			Engine.Print("dialog: " + aTitle + " | " + aText + " [" + aButton + "]");
 		}
 
-		public void showAlertDialogOneButton(object aActivity, AndroidJavaProxy aCallback, string aPositive, string aNegative, string aTitle, string aText)
-		{
-			showAlertDialogTwoButton(aActivity, aCallback, aPositive, aNegative, aTitle, aText);
-		}
-
 		public void showAlertDialogTwoButton(object aActivity, AndroidJavaProxy aCallback, string aPositive, string aNegative, string aTitle, string aText)
 		{
 			mOpenDialog = aCallback;

@@ -62,6 +62,7 @@ public class GamePauseHandler : MonoBehaviour
 		}
 				
 		image_to_load.sprite = Sprite.Create(resourceImage, new Rect(0,0,resourceImage.width,resourceImage.height), new Vector2 (0.5f, 0.5f));		
+		mTextureLoader.mTextureLoadEvent -= TextureLoaded;
 		mTextureLoader.mTextureLoadEvent += TextureLoaded;
 	}
 
