@@ -34,7 +34,7 @@ public class HelperTests
 	public void ElnonorUtilityAndroidNamesTheGameAndShares()
 	{
 		string lOutput = Play.Run(Play.MENU + "call ElnonorUtilityAndroid.IsPackageInstalled com.example.other\ncall ElnonorUtilityAndroid.GetPackageName\ncall ElnonorUtilityAndroid.GetGameName\ncall ElnonorUtilityAndroid.ShareApUrl MainMenuHandler\n");
-		Assert.Contains("= False\n= com.example.modirun2019\n= Modi Run 2019\nshare: Game for You | Hi! sharing you awesome game Modi Run 2019. https://market://details?id=com.example.modirun2019\n", lOutput);
+		Assert.Contains("= False\n= com.example.modirun2019\n= Modi Run 2019\nshare: Game for You | Hi! sharing you awesome game Modi Run 2019. https://play.google.com/store/apps/details?id=com.example.modirun2019\n", lOutput);
 	}
 
 	[Fact]

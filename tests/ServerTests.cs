@@ -40,6 +40,7 @@ public class ServerTests
 		Assert.Contains("title_submit_score: active (0, 0, 0) text \"Submit Score\"", lOutput);
 		Assert.Contains("toast: Enter player name\ntoast: Enter country name\nprogress: Submitting score. Please wait...\nprogress: closed\ndialog: Note | You got first rank in the world [Ok]\n", lOutput);
 		Assert.DoesNotContain("error:", lOutput);
+		Assert.EndsWith("progress: closed\ndialog: Note | Unable to establish connection! Please try later... [Ok]\n", Play.Run(Play.GAME + Submit(5, "No#1")));
 	}
 
 	[Fact]

@@ -213,6 +213,8 @@ public class SubmitScoreHandler : MonoBehaviour {
 
         if (str != null)
         {         
+          try
+          {
             str = str.Remove(str.Length - 5, 5);
             string[] lsplitedStr = str.Split('#');
             string name = lsplitedStr[0];
@@ -244,6 +246,11 @@ public class SubmitScoreHandler : MonoBehaviour {
                 mMessage = LanguageLoader.get_translation_by_key("congratulations", "Congratulations !");
                 _AlertMessege = LanguageLoader.get_translation_by_key("the_top_10_score", "You got position in top 10 scorers in the world");
             }
+          }
+          catch (Exception)
+          {
+            // a reply that is not NAME#COUNTRY#SCORE#RANK<br/> keeps the connection failure message
+          }
         }
         
         mIsRefetchData = true;
