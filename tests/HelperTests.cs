@@ -19,12 +19,13 @@ public class HelperTests
 			call AlertHandlerPlugin.GetGameName
 			call AlertHandlerPlugin.getApplicationVersionCode
 			call AlertHandlerPlugin.getInstallerAppName
+			call AlertHandlerPlugin.GetArrayList1
 			call AlertHandlerPlugin.sendEmail
 			call AlertHandlerPlugin.ChangeIcon SoundButton main_menu/volume-ON
 			show SoundButton
 			call AlertHandlerPlugin.GetShuffledArray 5
 			");
-		Assert.Contains("toast: Hello\ntoast: Later\ntoast: Again\nprogress: Loading\nprogress: closed\ndialog: Note | Done [Ok]\n= True\n= com.example.modirun2019\n= Modi Run 2019\n= 1\n= com.android.vending\nemail: ", lOutput);
+		Assert.Contains("toast: Hello\ntoast: Later\ntoast: Again\nprogress: Loading\nprogress: closed\ndialog: Note | Done [Ok]\n= True\n= com.example.modirun2019\n= Modi Run 2019\n= 1\n= com.android.vending\n= \nemail: ", lOutput);
 		Assert.Contains("SoundButton: active (0, 0, 0) image volume-ON", lOutput);
 		string lShuffled = Regex.Match(lOutput, "= ([0-9,]+)\n$").Groups[1].Value;
 		Assert.Equal(new[] { "0", "1", "2", "3", "4" }, lShuffled.Split(',').OrderBy(s => s));

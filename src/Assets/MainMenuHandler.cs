@@ -308,8 +308,13 @@ public class MainMenuHandler : MonoBehaviour
 
 		string[] votes = aText.Split('#');
 
-		int modi = int.Parse(votes[0]);
-		int rahul = int.Parse(votes[1]);;
+		int modi;
+		int rahul;
+		if(votes.Length < 2 || !int.TryParse(votes[0], out modi) || !int.TryParse(votes[1], out rahul))
+		{
+			mVotePanel.SetActive(false);
+			return;
+		}
 
 		GameObject.Find("VoteText_1").GetComponent<Text>().text = "" + modi;
 		GameObject.Find("VoteText_2").GetComponent<Text>().text = "" + rahul;

@@ -1,7 +1,6 @@
 // Small working replacement of the studio's Java plug-in (com.outsource.alerthandler.UtilityHandler):
 // toasts, dialogs and addresses are printed as the phone would show them; the XML fetch and parse is real.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -134,9 +133,9 @@ namespace com.outsource.alerthandler
 			return new string[0];
 		}
 
-		public ArrayList GetArrayList()
+		public string[] GetArrayList()
 		{
-			return new ArrayList();
+			return new string[0];
 		}
 	}
 }

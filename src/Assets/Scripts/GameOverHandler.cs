@@ -114,7 +114,7 @@ public class GameOverHandler : MonoBehaviour
 	{
 		aText = aText.Replace("<br/>", "#");	
 
-		if(aText.Length > 3)
+		if(aText.Length > 3 && aText.Split('#').Length > 2)
 		{
 			string [] details = aText.Split('#');
 		

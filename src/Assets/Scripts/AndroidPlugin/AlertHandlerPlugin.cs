@@ -53,7 +53,7 @@ public class AlertHandlerPlugin : MonoBehaviour
 	public ArrayList GetArrayList1() {
 		AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");
 		
-		return jo.Call<ArrayList> ("GetArrayList");
+		return new ArrayList (AndroidJNIHelper.ConvertFromJNIArray<string[]> (jo.Call<AndroidJavaObject> ("GetArrayList").GetRawObject ()));
 	}
 	
 	
@@ -94,7 +94,7 @@ public class AlertHandlerPlugin : MonoBehaviour
 
 	public static AlertHandlerPlugin GetInstance ()
 	{
-		if (mSingltonInstance == null) {			
+		if (object.Equals(mSingltonInstance, null)) {			
 			mSingltonInstance = new AlertHandlerPlugin ();
 			jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
@@ -153,7 +153,7 @@ public class AlertHandlerPlugin : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("GetData1");
-		if (arr.GetRawObject().ToInt32() != 0) {
+		if (arr.GetRawObject() != IntPtr.Zero) {
 			
 			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
 			foreach (string sort in colSorts) {
@@ -244,7 +244,7 @@ public class AlertHandlerPlugin : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("GetshuffledArray", aTotalElements);
-		if (arr.GetRawObject().ToInt32() != 0) {
+		if (arr.GetRawObject() != IntPtr.Zero) {
 			
 			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
 			foreach (string sort in colSorts) {

@@ -47,7 +47,7 @@ public class XmlParser : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("getTagArray");
-		if (arr.GetRawObject().ToInt32() != 0) {
+		if (arr.GetRawObject() != IntPtr.Zero) {
 			
 			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
 			foreach (string sort in colSorts) {
@@ -59,6 +59,7 @@ public class XmlParser : MonoBehaviour
 		}
 		arr.Dispose ();
 		jc.Dispose ();
+		jo.Dispose ();
 		return arrStr;
 	}
 			
@@ -69,7 +70,7 @@ public class XmlParser : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("getValueArray");
-		if (arr.GetRawObject().ToInt32() != 0) {
+		if (arr.GetRawObject() != IntPtr.Zero) {
 			
 			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
 			foreach (string sort in colSorts) {
@@ -81,6 +82,7 @@ public class XmlParser : MonoBehaviour
 		}
 		arr.Dispose ();
 		jc.Dispose ();
+		jo.Dispose ();
 		return arrStr;
 	}
 

@@ -10,6 +10,7 @@ public class LoadingScriptOnAdd : MonoBehaviour
     private Texture2D[] mProgressTexture = new Texture2D[12];
 
     int mCounter;
+    int mFrames;
     private Texture2D[] mTextureProcessing = new Texture2D[3];
     private Texture2D blackTexture;
 
@@ -45,7 +46,7 @@ public class LoadingScriptOnAdd : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (mCounter % 20 == 0)
+        if (++mFrames % 20 == 0)
         {
             mCounter++;
         }

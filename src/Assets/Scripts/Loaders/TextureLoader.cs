@@ -135,7 +135,10 @@ public class TextureLoader : MonoBehaviour {
 			mIndexOfAds = 0;
 		}
         PlayerPrefs.SetInt("counter",mIndexOfAds);
-		StartCoroutine(LoadTextureOfAds());
+		if(mClickUrl.Count > 0)
+		{
+			StartCoroutine(LoadTextureOfAds());
+		}
 		}
 		catch(Exception e)
 		{}

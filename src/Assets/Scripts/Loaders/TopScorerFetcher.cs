@@ -35,6 +35,7 @@ public class TopScorerFetcher : MonoBehaviour {
 		{
 			server = new LoadTextFromServer();
 		}
+		server._mTextLoaderEvent -= new LoadTextFromServer.TextureLoaderDelegate(Top10PlayersLoaded);
 		server._mTextLoaderEvent += new LoadTextFromServer.TextureLoaderDelegate(Top10PlayersLoaded);
 		server.StartTextLoading(
 			"http://scores.example/score/TopTenScore.aspx?mode=1&ecount=10&order=desc&Gamecode=" + 
