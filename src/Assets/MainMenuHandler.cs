@@ -168,6 +168,7 @@ public class MainMenuHandler : MonoBehaviour
 		
 		GameObject.Find("AudioSourceBackgroundMusic").GetComponent<BackgroundMusicHandler>().StopBackgroundMusic();
 		
+		EntryExitDialogHandler._OnExitButtonClickEvent -= HandleExitDialogsEvents;
 		EntryExitDialogHandler._OnExitButtonClickEvent += HandleExitDialogsEvents;
 		
 		EntryExitDialogHandler.mGameObjectStatic.GetComponent<EntryExitDialogHandler>().ShowExitDialog();
