@@ -48,7 +48,7 @@ public class LanguageLoader : MonoBehaviour {
 			mTagArrayList.Add("xml");
 			mTagArrayList.Add(levels);
 			mTagArrayList.Add(unlock_all_buttons);
-			mTagArrayList.Add(unlock_all_fowers);
+			mTagArrayList.Add(unlock_all_flowers);
 			mTagArrayList.Add(selection);
 			mTagArrayList.Add(levels_duplicate);
 			mTagArrayList.Add(level);
@@ -101,7 +101,7 @@ public class LanguageLoader : MonoBehaviour {
 			mTagArrayList.Add(note);
 			mTagArrayList.Add(help_text);
 			mTagArrayList.Add(button_unlock_or_buy);
-			mTagArrayList.Add(flower_unlcok_or_buy);
+			mTagArrayList.Add(flower_unlock_or_buy);
 			mTagArrayList.Add(buy_game);
 		}
 	}
@@ -156,7 +156,7 @@ public class LanguageLoader : MonoBehaviour {
 	
 	public const string levels = "levels";
 	public const string unlock_all_buttons = "unlock_all_buttons";
-	public const string unlock_all_fowers = "unlock_all_flowers";
+	public const string unlock_all_flowers = "unlock_all_flowers";
 	public const string selection = "selection";
 	public const string levels_duplicate = "levels";
 	public const string level = "level";
@@ -209,7 +209,7 @@ public class LanguageLoader : MonoBehaviour {
 	public const string note    = "note";
 	public const string help_text    = "help_text";
 	public const string button_unlock_or_buy  = "button_unlock_or_buy";
-	public const string flower_unlcok_or_buy  = "flower_unlcok_or_buy";
+	public const string flower_unlock_or_buy  = "flower_unlcok_or_buy";
 	public const string buy_game = "buy";
 	
 	public static bool mIsLangLoaded = false;
@@ -242,7 +242,7 @@ public class LanguageLoader : MonoBehaviour {
 	public const string GERMAN_text="GERMAN";
 	public const string ROMANIAN_text="ROMANIAN";
 	public const string TURKISH_text="TURKISH";
-	public const string DANNISH_text="DANISH";
+	public const string DANISH_text="DANISH";
 		
 	
 	

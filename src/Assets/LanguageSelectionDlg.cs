@@ -144,7 +144,7 @@ public class LanguageSelectionDlg : MonoBehaviour {
 			
 		case 11:
 			
-			LanguageLoader.mCurrentLanguage = LanguageLoader.DANNISH_text;
+			LanguageLoader.mCurrentLanguage = LanguageLoader.DANISH_text;
 			break;
 			
 		case 98:

@@ -134,7 +134,7 @@ public class MainMenuHandler : MonoBehaviour
 		{
 			case EntryExitDialogHandler.EEntryExitEvent.EButtonYes:
 			{
-				AlertHandlerPlugin.GetInstance().ExitAppp();
+				AlertHandlerPlugin.GetInstance().ExitApp();
 			}
 			break;
 

@@ -101,7 +101,7 @@ public class EntryExitDialogHandler : MonoBehaviour {
 		GameObject TextureLoadGameObject = GameObject.FindGameObjectWithTag("textureloadertag");
 		mTextureLoader = TextureLoadGameObject.GetComponent<TextureLoader>();
 		
-		Texture2D LocalTexture= mTextureLoader.GetElnonorAdvertisemetTexture();
+		Texture2D LocalTexture= mTextureLoader.GetElnonorAdvertisementTexture();
 		
 		if(LocalTexture == null)
 		{

@@ -22,13 +22,13 @@ public class LoadImageFromServer {
 	public event ImageLoaderDelegate _mTextureLoaderEvent;
 	
 	
-	public void LoadImage (string aUrl, MonoBehaviour aObject, Vector2 aDimentionOfImage)  
+	public void LoadImage (string aUrl, MonoBehaviour aObject, Vector2 aDimensionOfImage)  
 	{
 		try
 		{
 		
 			mMonoBehaviour = aObject;
-			mSizeOfImage = aDimentionOfImage;
+			mSizeOfImage = aDimensionOfImage;
 			WWW www = new WWW(aUrl);
 			aObject.StartCoroutine( DownloadStaticTexture(www) ); 
 		

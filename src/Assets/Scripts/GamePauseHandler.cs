@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class GamePauseHandler : MonoBehaviour 
 {
-	public static GameObject mGamePauseOject;
+	public static GameObject mGamePauseObject;
 	public static GameObject mTextureLoader = null;
 
 	public enum EGamePauseEvents
@@ -20,14 +20,14 @@ public class GamePauseHandler : MonoBehaviour
 
 	void Start () 
 	{		
-		if(mGamePauseOject == null)
+		if(mGamePauseObject == null)
 		{
-			mGamePauseOject = GameObject.Find("GamePauseDialog");	
+			mGamePauseObject = GameObject.Find("GamePauseDialog");	
 			
 			mTextureLoader = GameObject.Find("textureloadertag");
 		}
 		
-		mGamePauseOject.SetActive(false);
+		mGamePauseObject.SetActive(false);
 	}
 
 	public void TextureLoaded(Texture2D aTexture)
@@ -39,7 +39,7 @@ public class GamePauseHandler : MonoBehaviour
 
 	public void showGamePauseDialog()
 	{		
-		mGamePauseOject.SetActive(true);
+		mGamePauseObject.SetActive(true);
 
 		GameObject.Find("game_pause_title").GetComponent<Text>().text = LanguageLoader.get_translation_by_key("game_pause");
 
@@ -54,7 +54,7 @@ public class GamePauseHandler : MonoBehaviour
 		GameObject mdialog_manager = GameObject.FindGameObjectWithTag("textureloadertag");
 		TextureLoader mTextureLoader = mdialog_manager.GetComponent<TextureLoader>();
 
-		Texture2D resourceImage = mTextureLoader.GetElnonorAdvertisemetTexture();
+		Texture2D resourceImage = mTextureLoader.GetElnonorAdvertisementTexture();
 
 		if(resourceImage == null)
 		{
@@ -68,7 +68,7 @@ public class GamePauseHandler : MonoBehaviour
 
 	public static GamePauseHandler GetInstance()
 	{
-		return mGamePauseOject.GetComponentInChildren<GamePauseHandler>();
+		return mGamePauseObject.GetComponentInChildren<GamePauseHandler>();
 	}
 
 	void Update () 
@@ -102,7 +102,7 @@ public class GamePauseHandler : MonoBehaviour
 				GameObject mdialog_manager = GameObject.FindGameObjectWithTag("textureloadertag");
 				mdialog_manager.GetComponent<TextureLoader>().reloadTexture();
 				
-				mGamePauseOject.SetActive(false);
+				mGamePauseObject.SetActive(false);
 				
 				_mHandleGameEvent(EGamePauseEvents.EResume);	
 				_mHandleGameEvent = null;
@@ -114,7 +114,7 @@ public class GamePauseHandler : MonoBehaviour
 				GameObject mdialog_manager = GameObject.FindGameObjectWithTag("textureloadertag");
 				mdialog_manager.GetComponent<TextureLoader>().reloadTexture();
 				
-				mGamePauseOject.SetActive(false);
+				mGamePauseObject.SetActive(false);
 				
 				_mHandleGameEvent(EGamePauseEvents.EPlayAgain);	
 				_mHandleGameEvent = null;

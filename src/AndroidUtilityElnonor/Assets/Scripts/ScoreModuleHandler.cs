@@ -122,7 +122,7 @@ public class ScoreModuleHandler : MonoBehaviour {
         }
     }
 
-    private string getstrring(string data, int number)
+    private string getString(string data, int number)
     {
         return data + number.ToString();
     }

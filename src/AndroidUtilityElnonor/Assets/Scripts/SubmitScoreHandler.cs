@@ -5,10 +5,10 @@ using System.Collections;
 public class SubmitScoreHandler : MonoBehaviour {
 
     public delegate void submitScoreExit();
-    public event submitScoreExit _mSumbitScoreExitEvent;
+    public event submitScoreExit _mSubmitScoreExitEvent;
     public static event submitScoreExit _CountryListSelected;
 
-    public static GameObject mSumbitScoreObject;
+    public static GameObject mSubmitScoreObject;
 
     public static string mGameCode = "Spinner_Game";
 
@@ -38,22 +38,22 @@ public class SubmitScoreHandler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        if (mSumbitScoreObject == null)
+        if (mSubmitScoreObject == null)
         {
-            mSumbitScoreObject = GameObject.Find("SubmitScoreDlg");
-            mSumbitScoreObject.SetActive(false);
+            mSubmitScoreObject = GameObject.Find("SubmitScoreDlg");
+            mSubmitScoreObject.SetActive(false);
         }
 	}
 
     public static GameObject getInstance()
     {
-        return mSumbitScoreObject;
+        return mSubmitScoreObject;
     }
 
     public void showSubmitScoreDialog(int aScore)
     {
         mScore = aScore;
-        mSumbitScoreObject.SetActive(true);
+        mSubmitScoreObject.SetActive(true);
 
         mCountryName = PlayerPrefs.GetString(PLAYER_COUNTRY_NAME, "nothing");
         if(!mCountryName.Contains("nothing" ))
@@ -104,11 +104,11 @@ public class SubmitScoreHandler : MonoBehaviour {
                 submitScore();
                 break;
             case EButtonIds.ECancelScore:
-                mSumbitScoreObject.SetActive(false);
+                mSubmitScoreObject.SetActive(false);
 
-                if (_mSumbitScoreExitEvent != null)
+                if (_mSubmitScoreExitEvent != null)
                 {
-                    _mSumbitScoreExitEvent();
+                    _mSubmitScoreExitEvent();
                 }
                 break;
             case EButtonIds.ECountrySelect:
@@ -191,8 +191,8 @@ public class SubmitScoreHandler : MonoBehaviour {
 
     public void handleDialogButtons(bool aPostiveOrNegative)
     {
-        if (_mSumbitScoreExitEvent != null)
-            _mSumbitScoreExitEvent();
+        if (_mSubmitScoreExitEvent != null)
+            _mSubmitScoreExitEvent();
     }
 
 
@@ -201,7 +201,7 @@ public class SubmitScoreHandler : MonoBehaviour {
     void ShowingMsg(string str)
     {
         //hiding current dialog.
-        mSumbitScoreObject.SetActive(false);
+        mSubmitScoreObject.SetActive(false);
 
 
         ElnonorDialogHandler.getInstance()._mDialogEvent += handleDialogButtons;
@@ -275,7 +275,7 @@ public class SubmitScoreHandler : MonoBehaviour {
 
     public bool IsShowingDialog()
     {
-        if (mSumbitScoreObject.activeSelf)
+        if (mSubmitScoreObject.activeSelf)
         {
             return true;
         }

@@ -13,7 +13,7 @@ public class AlertHandlerPlugin : MonoBehaviour
 	
 
 	
-	public static AlertHandlerPlugin mSingltonInstance;
+	public static AlertHandlerPlugin mSingletonInstance;
 	
 	private static bool mIsAppShowingDialog = false;
 	
@@ -94,15 +94,15 @@ public class AlertHandlerPlugin : MonoBehaviour
 
 	public static AlertHandlerPlugin GetInstance ()
 	{
-		if (object.Equals(mSingltonInstance, null)) {			
-			mSingltonInstance = new AlertHandlerPlugin ();
+		if (object.Equals(mSingletonInstance, null)) {			
+			mSingletonInstance = new AlertHandlerPlugin ();
 			jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 			AndroidJavaObject interfaceobj = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");
 			interfaceobj.CallStatic ("SetInstance", jo);
 		}
 
-		return mSingltonInstance;
+		return mSingletonInstance;
 	}
 	
 	
@@ -199,7 +199,7 @@ public class AlertHandlerPlugin : MonoBehaviour
 
 	}
 	
-	public void ExitAppp(){
+	public void ExitApp(){
 
 
 		AndroidJavaObject interfaceobj = new AndroidJavaObject ("com.outsource.alerthandler.UtilityHandler");				
@@ -387,9 +387,9 @@ public class AlertHandlerPlugin : MonoBehaviour
 
 				AndroidJavaObject packageInfo = packageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, 0);
 				AndroidJavaObject applicationInfo = packageInfo.Get<AndroidJavaObject>("applicationInfo");
-				AndroidJavaObject packageLable = packageManager.Call<AndroidJavaObject>("getApplicationLabel", applicationInfo);
+				AndroidJavaObject packageLabel = packageManager.Call<AndroidJavaObject>("getApplicationLabel", applicationInfo);
 
-				gameName = packageLable.Call<string> ("toString");
+				gameName = packageLabel.Call<string> ("toString");
 			}
 			catch(AndroidJavaException e)
 			{

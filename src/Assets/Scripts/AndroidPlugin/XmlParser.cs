@@ -10,7 +10,7 @@ public class XmlParser : MonoBehaviour
 	public static AndroidJavaClass jc = null;
 	private static AndroidJavaObject jo;
 	
-	public delegate void XmlParsingComlete(ArrayList aTagARray ,ArrayList aElementArray);
+	public delegate void XmlParsingComlete(ArrayList aTagArray ,ArrayList aElementArray);
 	public event XmlParsingComlete mParsingEvent;
 	
 	public delegate void XmlParsingFailed();

@@ -3,12 +3,12 @@ using System.Collections;
 
 public class LoadingProgress : MonoBehaviour
 {
-    public static bool _isProgressRuning = false;
+    public static bool _isProgressRunning = false;
     private Texture2D[] mProgressTexture = new Texture2D[12];
 
     int mCounter;
 
-    private Texture2D _BalckBgTexture;
+    private Texture2D _BlackBgTexture;
     private Texture2D[] mTextureProcessing = new Texture2D[3];
 
     private Rect _mProgressRect;
@@ -47,9 +47,9 @@ public class LoadingProgress : MonoBehaviour
         _Height = mTextureProcessing[0].height + 40;
         _mRectProcessing = new Rect((_ScreenWidth - _Width * _ScreenWidth / 800) / 2, _mProgressRect.y + _mProgressRect.height + (20 * _ScreenHeight / 480), _Width * _ScreenWidth / 480, _Height * _ScreenHeight / 480);
 
-        _BalckBgTexture = new Texture2D(1, 1);
-        _BalckBgTexture.SetPixel(1, 1, Color.black);
-        _BalckBgTexture.Apply();
+        _BlackBgTexture = new Texture2D(1, 1);
+        _BlackBgTexture.SetPixel(1, 1, Color.black);
+        _BlackBgTexture.Apply();
         StartCoroutine(StartTimer());
     }
 
@@ -70,11 +70,11 @@ public class LoadingProgress : MonoBehaviour
 
     void OnGUI()
     {
-        if (_isProgressRuning == true)
+        if (_isProgressRunning == true)
         {
             Color tempColor = GUI.color;
             GUI.color = new Color(tempColor.r, tempColor.g, tempColor.b, 0.5f);
-            GUI.DrawTexture(new Rect(0, 0, _ScreenWidth, _ScreenHeight), _BalckBgTexture);
+            GUI.DrawTexture(new Rect(0, 0, _ScreenWidth, _ScreenHeight), _BlackBgTexture);
             GUI.color = tempColor;
             GUI.DrawTexture(_mProgressRect, mProgressTexture[mCounter]);
         }

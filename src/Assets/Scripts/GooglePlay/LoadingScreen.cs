@@ -5,7 +5,7 @@ public class LoadingScreen : MonoBehaviour
 {
     [SerializeField]
     private Texture2D _TextureBg;
-    public static bool _isLaodingScene = false;
+    public static bool _isLoadingScene = false;
 
     private Texture2D[] mProgressTexture = new Texture2D[12];
 

@@ -5,7 +5,7 @@ public class LoadingScriptOnAdd : MonoBehaviour
 {
     [SerializeField]
     private Texture2D _TextureBg;
-    public static bool _isLaodingScene = false;
+    public static bool _isLoadingScene = false;
 
     private Texture2D[] mProgressTexture = new Texture2D[12];
 
@@ -55,10 +55,10 @@ public class LoadingScriptOnAdd : MonoBehaviour
             mCounter = 0;
         }
 
-        if (_isLaodingScene == true)
+        if (_isLoadingScene == true)
         {
             _isSceneThis = true;
-            _isLaodingScene = false;
+            _isLoadingScene = false;
             LoadGameLevel();
         }
     }

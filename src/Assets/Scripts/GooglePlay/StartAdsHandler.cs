@@ -67,12 +67,12 @@ public class StartAdsHandler : MonoBehaviour
                     string mShowGoogleAd = mSplitterMain[4].Split('=')[1].TrimStart().TrimEnd();
                     if (mShowGoogleAd.Length > 2)
                     {
-                        SetWaitForGoolgeAd(mShowGoogleAd);
+                        SetWaitForGoogleAd(mShowGoogleAd);
                     }
                     string mGoogleAdPercentage = mSplitterMain[5].Split('=')[1].TrimStart().TrimEnd();
                     SetMobivistaUnitId(mGoogleAdPercentage);
                     string mAppId = mSplitterMain[6].Split('=')[1].TrimStart().TrimEnd();
-                    SetMVAPpId(mAppId);
+                    SetMVAppId(mAppId);
                     int mGooglePer = int.Parse(mSplitterMain[7].Split('=')[1].TrimStart().TrimEnd());
                     SetGoogleShowPercentage(mGooglePer);
                 }
@@ -170,7 +170,7 @@ public class StartAdsHandler : MonoBehaviour
             return false;
     }
 
-    public static void SetWaitForGoolgeAd(string aId)
+    public static void SetWaitForGoogleAd(string aId)
     {
         PlayerPrefs.SetString("WAIT_FOR_GOOGLE_AD", aId);
     }
@@ -185,12 +185,12 @@ public class StartAdsHandler : MonoBehaviour
         PlayerPrefs.SetString("WALL_APP_MOBVISTA", aId);
     }
 
-    public static string GetMVAPpId()
+    public static string GetMVAppId()
     {
         return PlayerPrefs.GetString("MOBVISTA_APP_ID", "YOUR_MOBVISTA_APP_ID");
     }
 
-    public static void SetMVAPpId(string aId)
+    public static void SetMVAppId(string aId)
     {
         PlayerPrefs.SetString("MOBVISTA_APP_ID", aId);
     }

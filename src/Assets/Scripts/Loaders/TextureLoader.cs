@@ -87,7 +87,7 @@ public class TextureLoader : MonoBehaviour {
 		}
 	}
 	
-	public Texture2D GetElnonorAdvertisemetTexture()
+	public Texture2D GetElnonorAdvertisementTexture()
 	{
 		Texture2D tempTexture = mLoadedTexture;
 		

@@ -240,7 +240,7 @@ public class GamePlayHandler : MonoBehaviour
 		}
 	}
 
-	private IEnumerator HendleEscape ()
+	private IEnumerator HandleEscape ()
 	{
 		mIsEscape = true;
 		if (mGameCanvas.activeSelf == true) {
@@ -281,7 +281,7 @@ public class GamePlayHandler : MonoBehaviour
 			if (mIsEscape) {
 				return;
 			}
-			StartCoroutine (HendleEscape ());
+			StartCoroutine (HandleEscape ());
 		}
 		if (!mUpdateEnter) {
 			return;
@@ -1094,9 +1094,9 @@ public class GamePlayHandler : MonoBehaviour
 	}
 
 	//ResourceName does not have extension.
-	private void ChangeSprite (string aGameObjName, string aResorceName)
+	private void ChangeSprite (string aGameObjName, string aResourceName)
 	{
-		Sprite aImage = (Sprite)Resources.Load (aResorceName, typeof(Sprite));
+		Sprite aImage = (Sprite)Resources.Load (aResourceName, typeof(Sprite));
 		GameObject.Find (aGameObjName).GetComponent<SpriteRenderer> ().sprite = aImage;
 	}
 

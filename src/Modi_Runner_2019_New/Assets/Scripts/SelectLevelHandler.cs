@@ -36,6 +36,6 @@ public class SelectLevelHandler : MonoBehaviour
 
 		mCurrentLevel = (EActiveLevel)(aLevel - 1);
 		InitializeAddHandler._Screen = "Game_Play_Scene";
-		LoadingScriptOnAdd._isLaodingScene = true;
+		LoadingScriptOnAdd._isLoadingScene = true;
 	}
 }
