@@ -349,8 +349,8 @@ public class MainMenuHandler : MonoBehaviour
 
 		vote+=1;
 
-		string msg = "http://www.gamestudio.example/admin/word_search_db.php?level_no=" + mVoterId + "&game_code=voting&score=" + vote;
-		WWW webpage = new WWW(msg);
+		string url = "http://www.gamestudio.example/admin/word_search_db.php?level_no=" + mVoterId + "&game_code=voting&score=" + vote;
+		WWW webpage = new WWW(url);
 
 		if(mVoterId == 1)
 		{

@@ -30,8 +30,8 @@ public class ElnonorDialogHandler {
 		
 		jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.utility.AlertDialogHandler");
-		AndroidJavaObject jj2 = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-		jo.Call ("showAlertDialogOneButton", jj2, new ElnonorDialogHandlerCallback() , aButtonTitle, aTitle, aMsg);
+		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+		jo.Call ("showAlertDialogOneButton", currentActivity, new ElnonorDialogHandlerCallback() , aButtonTitle, aTitle, aMsg);
 		
 	}
 	
@@ -39,8 +39,8 @@ public class ElnonorDialogHandler {
 	{
 		jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = new AndroidJavaObject ("com.outsource.utility.AlertDialogHandler");
-        AndroidJavaObject jj2 = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-        jo.Call ("showAlertDialogTwoButton", jj2, new ElnonorDialogHandlerCallback() , aPositiveTitle, aNegativeTitle, aMsgTitle, aMsg) ;
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+        jo.Call ("showAlertDialogTwoButton", currentActivity, new ElnonorDialogHandlerCallback() , aPositiveTitle, aNegativeTitle, aMsgTitle, aMsg) ;
 	
 	}
 	

@@ -142,9 +142,9 @@ public class EntryExitDialogHandler : MonoBehaviour {
 		{
 			GameObject lURLAdvertisementTexture = GameObject.FindGameObjectWithTag("elnonor_ads_image_tag");
 			GameObject lImageObject = GameObject.FindGameObjectWithTag("elnonor_ads_image_tag");
-			Image iOBJ = lImageObject.GetComponent<Image>();
+			Image lImage = lImageObject.GetComponent<Image>();
 			
-			iOBJ.sprite = Sprite.Create(aTexture, new Rect(0.0f, 0.0f, aTexture.width, aTexture.height), 
+			lImage.sprite = Sprite.Create(aTexture, new Rect(0.0f, 0.0f, aTexture.width, aTexture.height), 
 					
 					new Vector2(0.5f, 0.5f));
 			

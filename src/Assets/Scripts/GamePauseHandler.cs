@@ -52,9 +52,9 @@ public class GamePauseHandler : MonoBehaviour
 		Image image_to_load = panel_advertisement_point.GetComponent<Image>();		
 
 		GameObject mdialog_manager = GameObject.FindGameObjectWithTag("textureloadertag");
-		TextureLoader mTextureLoader = mdialog_manager.GetComponent<TextureLoader>();
+		TextureLoader textureLoader = mdialog_manager.GetComponent<TextureLoader>();
 
-		Texture2D resourceImage = mTextureLoader.GetElnonorAdvertisementTexture();
+		Texture2D resourceImage = textureLoader.GetElnonorAdvertisementTexture();
 
 		if(resourceImage == null)
 		{
@@ -62,8 +62,8 @@ public class GamePauseHandler : MonoBehaviour
 		}
 				
 		image_to_load.sprite = Sprite.Create(resourceImage, new Rect(0,0,resourceImage.width,resourceImage.height), new Vector2 (0.5f, 0.5f));		
-		mTextureLoader.mTextureLoadEvent -= TextureLoaded;
-		mTextureLoader.mTextureLoadEvent += TextureLoaded;
+		textureLoader.mTextureLoadEvent -= TextureLoaded;
+		textureLoader.mTextureLoadEvent += TextureLoaded;
 	}
 
 	public static GamePauseHandler GetInstance()

@@ -86,10 +86,10 @@ public class ElnonorUtilityAndroid
             try
             {
                 string pkg_code = GetPackageName();
-                AndroidJavaObject PackageManager = jo.Call<AndroidJavaObject>("getPackageManager");
-                AndroidJavaObject appInfo = PackageManager.Call<AndroidJavaObject>("getPackageInfo", pkg_code, 0);
-                AndroidJavaObject appName = appInfo.Get<AndroidJavaObject>("applicationInfo");
-                AndroidJavaObject jLabel = PackageManager.Call<AndroidJavaObject>("getApplicationLabel", appName);
+                AndroidJavaObject packageManager = jo.Call<AndroidJavaObject>("getPackageManager");
+                AndroidJavaObject packageInfo = packageManager.Call<AndroidJavaObject>("getPackageInfo", pkg_code, 0);
+                AndroidJavaObject applicationInfo = packageInfo.Get<AndroidJavaObject>("applicationInfo");
+                AndroidJavaObject jLabel = packageManager.Call<AndroidJavaObject>("getApplicationLabel", applicationInfo);
                 str = jLabel.Call<string>("toString");
             }
             catch (AndroidJavaException e)

@@ -155,10 +155,10 @@ public class AlertHandlerPlugin : MonoBehaviour
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("GetData1");
 		if (arr.GetRawObject() != IntPtr.Zero) {
 			
-			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
-			foreach (string sort in colSorts) {
+			string[] items = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
+			foreach (string item in items) {
 				
-				arrStr.Add(sort);
+				arrStr.Add(item);
 			}
 			
 		} else {
@@ -246,10 +246,10 @@ public class AlertHandlerPlugin : MonoBehaviour
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("GetshuffledArray", aTotalElements);
 		if (arr.GetRawObject() != IntPtr.Zero) {
 			
-			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
-			foreach (string sort in colSorts) {
+			string[] items = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
+			foreach (string item in items) {
 				
-				arrStr.Add(sort);
+				arrStr.Add(item);
 			}
 			
 		} else {

@@ -49,10 +49,10 @@ public class XmlParser : MonoBehaviour
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("getTagArray");
 		if (arr.GetRawObject() != IntPtr.Zero) {
 			
-			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
-			foreach (string sort in colSorts) {
+			string[] items = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
+			foreach (string item in items) {
 				
-				arrStr.Add(sort);
+				arrStr.Add(item);
 			}
 			
 		} else {
@@ -72,10 +72,10 @@ public class XmlParser : MonoBehaviour
 		AndroidJavaObject arr = jo.Call<AndroidJavaObject> ("getValueArray");
 		if (arr.GetRawObject() != IntPtr.Zero) {
 			
-			string[] colSorts = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
-			foreach (string sort in colSorts) {
+			string[] items = AndroidJNIHelper.ConvertFromJNIArray<string[]> (arr.GetRawObject());
+			foreach (string item in items) {
 				
-				arrStr.Add(sort);
+				arrStr.Add(item);
 			}
 			
 		} else {

@@ -52,25 +52,25 @@ public class StartAdsHandler : MonoBehaviour
                 try
                 {
                     string[] mSplitterMain = www.text.Split('#');
-                    string mGoogleText = mSplitterMain[0].Split('=')[1].TrimStart().TrimEnd();
-                    SetWallShowStatus(mGoogleText);
+                    string mWallStatus = mSplitterMain[0].Split('=')[1].TrimStart().TrimEnd();
+                    SetWallShowStatus(mWallStatus);
                     string mFBStatus = mSplitterMain[1].Split('=')[1].TrimStart().TrimEnd();
                     SetShowFacebook(mFBStatus);
 
                     SetFacebookId(mSplitterMain[2]);
 
-                    string mGText = mSplitterMain[3].Split('=')[1].TrimStart().TrimEnd();
-                    if (mGText.Length > 2)
+                    string mGoogleId = mSplitterMain[3].Split('=')[1].TrimStart().TrimEnd();
+                    if (mGoogleId.Length > 2)
                     {
-                        SetGoogleId(mGText);
+                        SetGoogleId(mGoogleId);
                     }
                     string mShowGoogleAd = mSplitterMain[4].Split('=')[1].TrimStart().TrimEnd();
                     if (mShowGoogleAd.Length > 2)
                     {
                         SetWaitForGoogleAd(mShowGoogleAd);
                     }
-                    string mGoogleAdPercentage = mSplitterMain[5].Split('=')[1].TrimStart().TrimEnd();
-                    SetMobivistaUnitId(mGoogleAdPercentage);
+                    string mMobvistaUnitId = mSplitterMain[5].Split('=')[1].TrimStart().TrimEnd();
+                    SetMobivistaUnitId(mMobvistaUnitId);
                     string mAppId = mSplitterMain[6].Split('=')[1].TrimStart().TrimEnd();
                     SetMVAppId(mAppId);
                     int mGooglePer = int.Parse(mSplitterMain[7].Split('=')[1].TrimStart().TrimEnd());

@@ -50,8 +50,8 @@ public class TextureLoader : MonoBehaviour {
 	{
 		string packname = (string) mClickUrl [mIndexOfAds];
 		packname = packname.TrimStart ().TrimEnd () + ".png";
-		string url1 = ADS_IMAGE_BASE_URL + packname;
-		WWW www = new WWW (url1);
+		string url = ADS_IMAGE_BASE_URL + packname;
+		WWW www = new WWW (url);
 		yield return www;
 		if (www.error == null) {
 			Texture2D tempTexture = new Texture2D (400, 344, TextureFormat.ARGB32, false);

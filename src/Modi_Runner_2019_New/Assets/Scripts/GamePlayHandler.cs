@@ -60,7 +60,7 @@ public class GamePlayHandler : MonoBehaviour
 	public static bool mIsPause = false;
 	private GameObject[] mNextScene = new GameObject[2];
 	private int mSceneNo = 2;
-	private int TOTAL_ROUNDS = 2;
+	private int mTotalRounds = 2;
 	private bool mUpdateEnter = true;
 
 	private void Start ()
@@ -215,21 +215,21 @@ public class GamePlayHandler : MonoBehaviour
 			if (stateNo == 4 || stateNo == 5 || stateNo == 6) {
 				DestroyObject (GameObject.Find ("MoveImage_0"));
 				DestroyObject (GameObject.Find ("MoveImage_1"));
-				GameObject g = (GameObject)Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_0"));
-				GameObject r = (GameObject)Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_1"));
-				g.name = "MoveImage_0";
-				r.name = "MoveImage_1";
+				GameObject moveImage0 = (GameObject)Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_0"));
+				GameObject moveImage1 = (GameObject)Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_1"));
+				moveImage0.name = "MoveImage_0";
+				moveImage1.name = "MoveImage_1";
 				if (stateNo == 4) {
-					g.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/black-image";
-					r.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/black-image";
-					g.transform.localScale = new Vector3 (0.9125f, 0.5328f, 1f);
-					r.transform.localScale = new Vector3 (0.9125f, 0.5328f, 1f);
+					moveImage0.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/black-image";
+					moveImage1.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/black-image";
+					moveImage0.transform.localScale = new Vector3 (0.9125f, 0.5328f, 1f);
+					moveImage1.transform.localScale = new Vector3 (0.9125f, 0.5328f, 1f);
 				} else if (stateNo == 5) {
-					g.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/mountaina-and-tress";
-					r.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/mountaina-and-tress";
+					moveImage0.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/mountaina-and-tress";
+					moveImage1.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/mountaina-and-tress";
 				} else if (stateNo == 6) {
-					g.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/stars";
-					r.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/stars";
+					moveImage0.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/stars";
+					moveImage1.GetComponent<CloudMoveHandler> ().mResourceName = "game_play/stars";
 				}
 			}
 		}
@@ -287,14 +287,14 @@ public class GamePlayHandler : MonoBehaviour
 			return;
 		}
 		if (Input.touchCount > 0) {
-			Touch aTouch = Input.GetTouch (0);
-			if (aTouch.phase == TouchPhase.Began) {
-				mFirstPos = (Vector3)aTouch.position;
-				mLastPos = (Vector3)aTouch.position; //so that if it is not moved it is same as first
-			} else if (aTouch.phase == TouchPhase.Moved) {
-				mLastPos = (Vector3)aTouch.position;				
-			} else if (aTouch.phase == TouchPhase.Ended) {
-				mLastPos = (Vector3)aTouch.position;
+			Touch touch = Input.GetTouch (0);
+			if (touch.phase == TouchPhase.Began) {
+				mFirstPos = (Vector3)touch.position;
+				mLastPos = (Vector3)touch.position; //so that if it is not moved it is same as first
+			} else if (touch.phase == TouchPhase.Moved) {
+				mLastPos = (Vector3)touch.position;				
+			} else if (touch.phase == TouchPhase.Ended) {
+				mLastPos = (Vector3)touch.position;
 				mIsJump = true;
 				//Check if drag distance is greater than 15% of the screen height
 				if (Mathf.Abs (mLastPos.x - mFirstPos.x) > mDragDistance || Mathf.Abs (mLastPos.y - mFirstPos.y) > mDragDistance) { //It's a drag
@@ -496,14 +496,14 @@ public class GamePlayHandler : MonoBehaviour
 			if (mSelectedScene == 1 || mSelectedScene == 4) {
 				if (mSceneNo == 14) {
 					mRoundCount++;
-					if (mRoundCount != TOTAL_ROUNDS) {
+					if (mRoundCount != mTotalRounds) {
 						mSceneNo = 2;
 					}
 				}
 			} else if (mSelectedScene != 1 && mSelectedScene != 4) {
 				if (mSceneNo == 12) {
 					mRoundCount++;
-					if (mRoundCount != TOTAL_ROUNDS) {
+					if (mRoundCount != mTotalRounds) {
 						mSceneNo = 2;
 					}
 				}
@@ -547,40 +547,40 @@ public class GamePlayHandler : MonoBehaviour
 		if (mSelectedLevel == 1) {
 			if (totalCoins >= 0 && totalCoins < SelectLevelHandler.SECOND_LEVEL_COINS) {
 				if (mStateNo == 2) {
-					TOTAL_ROUNDS = 50;
+					mTotalRounds = 50;
 				} else {
-					TOTAL_ROUNDS = 2;
+					mTotalRounds = 2;
 				}
 			}
 		} else if (mSelectedLevel == 2) {
 			if (SelectLevelHandler.SECOND_LEVEL_COINS >= 0 && totalCoins < SelectLevelHandler.THIRD_LEVEL_COINS) {
 				if (mStateNo == 2) {
-					TOTAL_ROUNDS = 50;
+					mTotalRounds = 50;
 				} else {
-					TOTAL_ROUNDS = 2;
+					mTotalRounds = 2;
 				}
 			}
 		} else if (mSelectedLevel == 3) {
 			if (SelectLevelHandler.THIRD_LEVEL_COINS >= 0 && totalCoins < SelectLevelHandler.FOURTH_LEVEL_COINS) {
 				if (mStateNo == 2) {
-					TOTAL_ROUNDS = 50;
+					mTotalRounds = 50;
 				} else {
-					TOTAL_ROUNDS = 2;
+					mTotalRounds = 2;
 				}
 			}
 		}
 
-		if (mRoundCount == TOTAL_ROUNDS) {
+		if (mRoundCount == mTotalRounds) {
 			if ((mSelectedScene == 1 || mSelectedScene == 4) && mSceneNo == 14 || (mSelectedScene != 1 && mSelectedScene != 4) && mSceneNo == 12) {
 				SetStateImage ();
 				mStateNo++;
 				if (mStateNo < 4) {
-					int aInd = mStateNo;
+					int stateIndex = mStateNo;
 					if (mStateNo == 3) {
-						aInd = 2;
+						stateIndex = 2;
 						mCompleteCollider.SetActive (true);
 					}
-					SetState (aInd);
+					SetState (stateIndex);
 				}
 				mRoundCount = 0;
 				mSceneNo = 0;
@@ -958,146 +958,146 @@ public class GamePlayHandler : MonoBehaviour
 
 	private void SetStateImage ()
 	{
-		string aFileName = string.Empty;
+		string fileName = string.Empty;
 
 		if (mSelectedLevel == 1) {
 			if (mStateNo == 0) {
-				aFileName = "";
+				fileName = "";
 			} else if (mStateNo == 1) {
-				aFileName = "";
+				fileName = "";
 			} else if (mStateNo == 2) {
-				aFileName = "";
+				fileName = "";
 			}
 		} else if (mSelectedLevel == 2) {
 			if (mStateNo == 0) {
-				aFileName = "gate-way-of-India";
+				fileName = "gate-way-of-India";
 			} else if (mStateNo == 1) {
-				aFileName = "hawa-mahal";
+				fileName = "hawa-mahal";
 			} else if (mStateNo == 1) {
-				aFileName = "";
+				fileName = "";
 			}
 		} else if (mSelectedLevel == 3) {
 			if (mStateNo == 0) {
-				aFileName = "";
+				fileName = "";
 			} else if (mStateNo == 1) {
-				aFileName = "";
+				fileName = "";
 			} else if (mStateNo == 2) {
-				aFileName = "tajmahal";
+				fileName = "tajmahal";
 			}
 		} else if (mSelectedLevel == 4) {
 			if (mStateNo == 0) {
-				aFileName = "Shiva-Temple";
+				fileName = "Shiva-Temple";
 			} else if (mStateNo == 1) {
-				aFileName = "";
+				fileName = "";
 			} else if (mStateNo == 2) {
-				aFileName = "red-fort";
+				fileName = "red-fort";
 			}
 		}
-		ChangeSprite ("StateComplete", "game_play/places/" + aFileName);
+		ChangeSprite ("StateComplete", "game_play/places/" + fileName);
 	}
 
 	private void SetWelcomeImage ()
 	{
 		GameObject.Find ("WelcomeImage").GetComponent<SpriteRenderer> ().flipX = false;
 		string fileName = string.Empty;
-		string aText = string.Empty;
+		string welcomeText = string.Empty;
 		GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.white;
 		if (mSelectedLevel == 1) {
 			if (mStateNo == 0) {
 				fileName = "kerla-dancer-images";
-				aText = "Welcome to Kerala ";
+				welcomeText = "Welcome to Kerala ";
 			} else if (mStateNo == 1) {
 				fileName = "it-computer";
-				aText = "Welcome to Karnataka";
+				welcomeText = "Welcome to Karnataka";
 			} else if (mStateNo == 2) {
 				fileName = "";
-				aText = "Welcome to Goa";
+				welcomeText = "Welcome to Goa";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.blue;
 			}
 		} else if (mSelectedLevel == 2) {
 			if (mStateNo == 0) {
 				fileName = "amitabh-bachan";
-				aText = "Welcome to Mumbai";
+				welcomeText = "Welcome to Mumbai";
 			} else if (mStateNo == 1) {
 				fileName = "";
-				aText = "Welcome to Rajasthan ";
+				welcomeText = "Welcome to Rajasthan ";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.blue;
 			} else if (mStateNo == 2) {
 				fileName = "shivraj-singh-chauhan";
-				aText = "Welcome to Madhya Pradesh  ";
+				welcomeText = "Welcome to Madhya Pradesh  ";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.blue;
 				GameObject.Find ("WelcomeImage").GetComponent<SpriteRenderer> ().flipX = true;
 			}
 		} else if (mSelectedLevel == 3) {
 			if (mStateNo == 0) {
 				fileName = "sidhu";
-				aText = "Welcome to Punjab";
+				welcomeText = "Welcome to Punjab";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.red;
 			} else if (mStateNo == 1) {
 				fileName = "kashmiri-people";
-				aText = "Welcome to Kashmir";
+				welcomeText = "Welcome to Kashmir";
 				GameObject.Find ("WelcomeImage").GetComponent<SpriteRenderer> ().flipX = true;
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.blue;
 			} else if (mStateNo == 2) {
 				fileName = "yogi";
-				aText = "Welcome to Uttar Pradesh";
+				welcomeText = "Welcome to Uttar Pradesh";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.blue;
 			}
 		} else {
 			if (mStateNo == 0) {
 				fileName = "";
-				aText = "Welcome to Uttarakhand";
+				welcomeText = "Welcome to Uttarakhand";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.blue;
 			} else if (mStateNo == 1) {
 				fileName = "taau";
-				aText = "Welcome to Haryana";
+				welcomeText = "Welcome to Haryana";
 			} else if (mStateNo == 2) {
 				fileName = "";
-				aText = "Welcome to Delhi";
+				welcomeText = "Welcome to Delhi";
 				GameObject.Find ("WelcomeText").GetComponent<Text> ().color = Color.red;
 			}
 		}
 		ChangeSprite ("WelcomeImage", "game_play/places/" + fileName);
-		GameObject.Find ("WelcomeText").GetComponent<Text> ().text = aText;
+		GameObject.Find ("WelcomeText").GetComponent<Text> ().text = welcomeText;
 	}
 
 	private void SetCloudPos (int aCloudInd)
 	{
-		float aSpeed = Random.Range (0.00109f, 0.0012f);
-		Vector3 aCloudPos = new Vector3 (3.24f, 0, 1);
+		float speed = Random.Range (0.00109f, 0.0012f);
+		Vector3 cloudPos = new Vector3 (3.24f, 0, 1);
 		if (aCloudInd + 1 == 1) {
-			aCloudPos.x = 3.24f;
-			aCloudPos.y = 0.035f;
+			cloudPos.x = 3.24f;
+			cloudPos.y = 0.035f;
 			mCloud [aCloudInd].transform.localScale = new Vector3 (0.5214f, 0.5214f, 0.5214f);
 		} else if (aCloudInd + 1 == 2) {
-			aCloudPos.x = 4f;
-			aCloudPos.y = 1.064f;
+			cloudPos.x = 4f;
+			cloudPos.y = 1.064f;
 			mCloud [aCloudInd].transform.localScale = new Vector3 (0.9f, 0.9f, 0.9f);
 		} else if (aCloudInd + 1 == 3) {
-			aCloudPos.x = 6f;
-			aCloudPos.y = -0.249f;
+			cloudPos.x = 6f;
+			cloudPos.y = -0.249f;
 			mCloud [aCloudInd].transform.localScale = new Vector3 (0.6667f, 0.6667f, 0.6667f);
 		} else {
-			aCloudPos.x = 7f;
-			aCloudPos.y = 0.838f;
+			cloudPos.x = 7f;
+			cloudPos.y = 0.838f;
 			mCloud [aCloudInd].transform.localScale = new Vector3 (0.92f, 0.5996745f, 0.92f);
 		}
-		mCloud [aCloudInd].GetComponent<CloudMoveHandler> ().mMoveSpeed = aSpeed;
-		mCloud [aCloudInd].transform.position = aCloudPos;
-		mCloud [aCloudInd].GetComponent<CloudMoveHandler> ().mObjectPos = aCloudPos;
+		mCloud [aCloudInd].GetComponent<CloudMoveHandler> ().mMoveSpeed = speed;
+		mCloud [aCloudInd].transform.position = cloudPos;
+		mCloud [aCloudInd].GetComponent<CloudMoveHandler> ().mObjectPos = cloudPos;
 	}
 
 	private void ChangeImage (string aGameObjectName, string aFileWithPath)
 	{
-		Texture2D abgTexture = Resources.Load (aFileWithPath) as Texture2D;
-		GameObject.Find (aGameObjectName).GetComponentInChildren<Image> ().sprite = Sprite.Create (abgTexture, new Rect (0, 0, abgTexture.width, abgTexture.height), new Vector2 (0.5f, 0.5f));		
+		Texture2D texture = Resources.Load (aFileWithPath) as Texture2D;
+		GameObject.Find (aGameObjectName).GetComponentInChildren<Image> ().sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));		
 	}
 
 	//ResourceName does not have extension.
 	private void ChangeSprite (string aGameObjName, string aResourceName)
 	{
-		Sprite aImage = (Sprite)Resources.Load (aResourceName, typeof(Sprite));
-		GameObject.Find (aGameObjName).GetComponent<SpriteRenderer> ().sprite = aImage;
+		Sprite sprite = (Sprite)Resources.Load (aResourceName, typeof(Sprite));
+		GameObject.Find (aGameObjName).GetComponent<SpriteRenderer> ().sprite = sprite;
 	}
 
 	public static void SetTotalCoins (int aScores)
