@@ -124,8 +124,7 @@ public class LanguageLoader : MonoBehaviour {
 	
 	public string get_translation(string aKey)
 	{
-		string tkey = PlayerPrefs.GetString(aKey,"0000");
-		return tkey;
+		return PlayerPrefs.GetString(aKey,"0000");
 	}
 	
 	public static string get_translation_by_key( string aKey, string aDefault )
@@ -148,8 +147,7 @@ public class LanguageLoader : MonoBehaviour {
 	
 	public static string get_translation_by_key( string aKey)
 	{
-		string local = PlayerPrefs.GetString(aKey,"0000");
-		return local;
+		return PlayerPrefs.GetString(aKey,"0000");
 		
 	}
 	

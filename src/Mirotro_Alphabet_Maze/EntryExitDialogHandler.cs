@@ -140,7 +140,6 @@ public class EntryExitDialogHandler : MonoBehaviour {
 			
 		if(aTexture.width > 30 )
 		{
-			GameObject lURLAdvertisementTexture = GameObject.FindGameObjectWithTag("elnonor_ads_image_tag");
 			GameObject lImageObject = GameObject.FindGameObjectWithTag("elnonor_ads_image_tag");
 			Image lImage = lImageObject.GetComponent<Image>();
 			

@@ -63,7 +63,6 @@ public class LoadTextFromServer {
 		if((www.error ==null))
 		{
 			
-			string str = www.text;
 		if ( _mTextLoaderEvent != null )
 			{
 				_mTextLoaderEvent( www.text );

@@ -35,15 +35,12 @@ public class ElnonorUtilityAndroid
         if (currentActivity != null)
         {
             AndroidJavaClass jc = new AndroidJavaClass("android.content.pm.PackageManager");
-            int GET_META_DATA = jc.GetStatic<int>("GET_META_DATA");
-
             AndroidJavaObject pm = currentActivity.Call<AndroidJavaObject>("getPackageManager");
-            jc = new AndroidJavaClass("android.content.pm.PackageManager");
             int GET_ACTIVITIES = jc.GetStatic<int>("GET_ACTIVITIES");
 
             try
             {
-                AndroidJavaObject info = pm.Call<AndroidJavaObject>("getPackageInfo", aPackageName, GET_ACTIVITIES);
+                pm.Call<AndroidJavaObject>("getPackageInfo", aPackageName, GET_ACTIVITIES);
                 return true;
             }
             catch (Exception e)

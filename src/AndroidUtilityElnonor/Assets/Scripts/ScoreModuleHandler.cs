@@ -59,10 +59,9 @@ public class ScoreModuleHandler : MonoBehaviour {
                         try
                         {
                             UnityEngine.UI.Text[] lTextList = GameObject.Find("ScoreBoardPlayer" + playerCount).GetComponentsInChildren<UnityEngine.UI.Text>();
-                            int mGameMode = 1;
                             string mPlayerName = mPlayerArray[lCount++];
                             String mCountryName = mPlayerArray[lCount++];
-                            string mScore = mPlayerArray[lCount++].ToString();
+                            string mScore = mPlayerArray[lCount++];
 
                             lTextList[0].text = RemoveSpaceAndOtherSymbol(FirstCharToUpper(mPlayerName) + " " + mScore);
                             lTextList[1].text = RemoveSpaceAndOtherSymbol(FirstCharToUpper(mCountryName));
@@ -100,10 +99,9 @@ public class ScoreModuleHandler : MonoBehaviour {
         try
         {
             UnityEngine.UI.Image mCountryFlag = GameObject.Find("ScoreBoardPlayer" + mCounterForFlag).GetComponentsInChildren<UnityEngine.UI.Image>()[1];
-            Texture2D lFlagTexture =  aTexture;
-            if (lFlagTexture != null)
+            if (aTexture != null)
             {
-                mCountryFlag.sprite = Sprite.Create(lFlagTexture, new Rect(0.0f, 0.0f, lFlagTexture.width, lFlagTexture.height), new Vector2(0.5f, 0.5f));
+                mCountryFlag.sprite = Sprite.Create(aTexture, new Rect(0.0f, 0.0f, aTexture.width, aTexture.height), new Vector2(0.5f, 0.5f));
             }
 
             //fetch flags
@@ -168,7 +166,7 @@ public class ScoreModuleHandler : MonoBehaviour {
 
     string RemoveSpaceAndOtherSymbol(string str)
     {
-        return str = str.Replace('_', ' ');
+        return str.Replace('_', ' ');
     }
 
     string FirstCharToUpper(string input)

@@ -174,8 +174,7 @@ public class SubmitScoreHandler : MonoBehaviour {
         // check for errors
         if (www.error == null)
         {
-            string lText = www.text;
-            ShowingMsg(lText);
+            ShowingMsg(www.text);
 
             Debug.Log("WWW Ok!: " + www.text);
         }
@@ -261,13 +260,13 @@ public class SubmitScoreHandler : MonoBehaviour {
     string RemoveSpaceAndOtherSymbol(string str)
     {
         str = str.Replace('#', ' ');
-        return str = str.Replace('_', ' ');
+        return str.Replace('_', ' ');
     }
 
     string FirstCharToUpper(string input)
     {
         if (!String.IsNullOrEmpty(input))
-            return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
+            return input.Substring(0, 1).ToUpper() + input.Substring(1, input.Length - 1);
         else
             return "Not Found";
     }

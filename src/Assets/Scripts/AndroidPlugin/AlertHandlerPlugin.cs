@@ -171,8 +171,6 @@ public class AlertHandlerPlugin : MonoBehaviour
 	
 	public void OpenUrl (string aUrl)
 	{
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity"); 
-		
 		aUrl = aUrl.Replace("mmitand", "&");
 
 		mClickUrl = aUrl;
@@ -269,12 +267,11 @@ public class AlertHandlerPlugin : MonoBehaviour
 		
 		if (currentActivity != null)
 		{
-			int iFlags = new AndroidJavaClass("android.content.pm.PackageManager").GetStatic<int>("GET_META_DATA");
 			AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 			
 			int iFlag = new AndroidJavaClass("android.content.pm.PackageManager").GetStatic<int>("GET_ACTIVITIES");
 			try {
-				AndroidJavaObject packageInfo  = packageManager.Call<AndroidJavaObject>("getPackageInfo", aPackageName, iFlag);
+				packageManager.Call<AndroidJavaObject>("getPackageInfo", aPackageName, iFlag);
 				
 				
 				return true;

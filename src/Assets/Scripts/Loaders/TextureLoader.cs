@@ -89,9 +89,7 @@ public class TextureLoader : MonoBehaviour {
 	
 	public Texture2D GetElnonorAdvertisementTexture()
 	{
-		Texture2D tempTexture = mLoadedTexture;
-		
-		return tempTexture;
+		return mLoadedTexture;
 	}
 	
 	public void OpenUrlOnClick()
@@ -151,7 +149,7 @@ public class TextureLoader : MonoBehaviour {
 		
 		mClickUrl = new ArrayList();
 		if (www.error == null) {
-			string xmlData = www.text.ToString();
+			string xmlData = www.text;
 			xmlData = xmlData.Replace("</ClickUrl>", "#");
 			xmlData = xmlData.Replace("<ClickUrl>", string.Empty);
 			xmlData = xmlData.Replace("<xml>", string.Empty);

@@ -215,8 +215,8 @@ public class GamePlayHandler : MonoBehaviour
 			if (stateNo == 4 || stateNo == 5 || stateNo == 6) {
 				DestroyObject (GameObject.Find ("MoveImage_0"));
 				DestroyObject (GameObject.Find ("MoveImage_1"));
-				GameObject moveImage0 = (GameObject)Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_0"));
-				GameObject moveImage1 = (GameObject)Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_1"));
+				GameObject moveImage0 = Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_0"));
+				GameObject moveImage1 = Instantiate ((GameObject)Resources.Load ("level_prefebs/MoveImage_1"));
 				moveImage0.name = "MoveImage_0";
 				moveImage1.name = "MoveImage_1";
 				if (stateNo == 4) {
@@ -289,12 +289,12 @@ public class GamePlayHandler : MonoBehaviour
 		if (Input.touchCount > 0) {
 			Touch touch = Input.GetTouch (0);
 			if (touch.phase == TouchPhase.Began) {
-				mFirstPos = (Vector3)touch.position;
-				mLastPos = (Vector3)touch.position; //so that if it is not moved it is same as first
+				mFirstPos = touch.position;
+				mLastPos = touch.position; //so that if it is not moved it is same as first
 			} else if (touch.phase == TouchPhase.Moved) {
-				mLastPos = (Vector3)touch.position;				
+				mLastPos = touch.position;				
 			} else if (touch.phase == TouchPhase.Ended) {
-				mLastPos = (Vector3)touch.position;
+				mLastPos = touch.position;
 				mIsJump = true;
 				//Check if drag distance is greater than 15% of the screen height
 				if (Mathf.Abs (mLastPos.x - mFirstPos.x) > mDragDistance || Mathf.Abs (mLastPos.y - mFirstPos.y) > mDragDistance) { //It's a drag
@@ -433,7 +433,7 @@ public class GamePlayHandler : MonoBehaviour
 		}
 		StopCoroutine (mStartTime);
 		ChangePlayerState ("Stay");
-		mPlayer.GetComponent<Rigidbody2D> ().AddForce ((Vector2)(mPlayer.transform.up * 5f), ForceMode2D.Impulse);
+		mPlayer.GetComponent<Rigidbody2D> ().AddForce (mPlayer.transform.up * 5f, ForceMode2D.Impulse);
 		mIsGameOver = true;
 		StartCoroutine (GameOver ());
 	}
@@ -449,7 +449,7 @@ public class GamePlayHandler : MonoBehaviour
 	private void InitializeScene ()
 	{
 		for (int i = 0; i < 2; i++) {
-			mNextScene [i] = Instantiate ((GameObject)Resources.Load ("level_prefebs/level_" + mSelectedScene + "/Scene_" + (i + 1))) as GameObject;
+			mNextScene [i] = Instantiate ((GameObject)Resources.Load ("level_prefebs/level_" + mSelectedScene + "/Scene_" + (i + 1)));
 
 			mNextScene [i].SetActive (true);
 			mNextScene [i].AddComponent<SceneMoveHandler> ();
@@ -514,7 +514,7 @@ public class GamePlayHandler : MonoBehaviour
 		if (mNextScene [aIndexNo]!=null) {
 			Destroy (mNextScene [aIndexNo]);
 		}
-		mNextScene [aIndexNo] = Instantiate ((GameObject)Resources.Load ("level_prefebs/level_" + mSelectedScene + "/Scene_" + mSceneNo)) as GameObject;
+		mNextScene [aIndexNo] = Instantiate ((GameObject)Resources.Load ("level_prefebs/level_" + mSelectedScene + "/Scene_" + mSceneNo));
 		if (aIndexNo == 0) {
 			mMovingScenePos_1 = mNextScene [0].transform.position;
 			mMovingScenePos_1.x = 8.944f;
@@ -673,7 +673,7 @@ public class GamePlayHandler : MonoBehaviour
 				GameObject.Find ("AudioSourceForEvents").GetComponent<AudioPlayerHandler> ().PlayOneShotAudio (9);
 			}
 		}
-		mPlayer.GetComponent<Rigidbody2D> ().AddForce ((Vector2)(mPlayer.transform.up * mJump), ForceMode2D.Impulse);
+		mPlayer.GetComponent<Rigidbody2D> ().AddForce (mPlayer.transform.up * mJump, ForceMode2D.Impulse);
 		mPlayerState = 0;
 		mDownState = 0;
 		mIsAnimEvent = true;
