@@ -63,7 +63,7 @@ public class LanguageSelectionDlg : MonoBehaviour {
 		
 		for(int i=0;i<lItemButtonArray.Length;i++)
 		{
-			if(i == PlayerPrefs.GetInt("LangIndex", 1 )-1)
+			if(i == PlayerPrefs.GetInt("LangIndex", LanguageLoader.ENGLISH )-1)
 			{
 				lItemButtonArray[i].GetComponentInChildren<Text>().color = Color.blue;
 			}
@@ -85,64 +85,64 @@ public class LanguageSelectionDlg : MonoBehaviour {
 		
 		
 		
-		case 1:
+		case LanguageLoader.ENGLISH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.ENGLISH_text;
 			
 			break;
 			
-		case 2:
+		case LanguageLoader.FRENCH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.FRENCH_text;
 			break;
 			
-		case 3:
+		case LanguageLoader.DUTCH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.DUTCH_text;
 			break;
 			
 			
-		case 4:
+		case LanguageLoader.PORTUGUESE:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.PORTUGUESE_text;
 			
 			
 			break;
 			
-		case 5:
+		case LanguageLoader.SPANISH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.SPANISH_text;
 			break;
 			
-		case 6:
+		case LanguageLoader.POLISH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.POLISH_text;
 			break;
 			
-		case 7:
+		case LanguageLoader.RUSSIAN:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.RUSSIAN_text;
 			
 			
 			break;
 			
-		case 8:
+		case LanguageLoader.GERMAN:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.GERMAN_text;
 			break;
 			
 			
-		case 9:
+		case LanguageLoader.ROMANIAN:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.ROMANIAN_text;
 			break;
 			
-		case 10:
+		case LanguageLoader.TURKISH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.TURKISH_text;
 			break;
 			
-		case 11:
+		case LanguageLoader.DANISH:
 			
 			LanguageLoader.mCurrentLanguage = LanguageLoader.DANISH_text;
 			break;
