@@ -180,30 +180,30 @@ public class ScoreModuleHandler : MonoBehaviour {
 
     public void ButtonHandler(int aButtonId)
     {
-        Texture2D blueTexure = new Texture2D(1, 1);
-        Texture2D greenTexure = new Texture2D(1, 1);
+        Texture2D whiteTexture = new Texture2D(1, 1);
+        Texture2D greenTexture = new Texture2D(1, 1);
 
         if (aButtonId == BUTTON_CLASSIC)
         {
-            blueTexure.SetPixel(0, 0, Color.white);
-            blueTexure.Apply();
-            GameObject.Find("TimeMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(blueTexure, new Rect(0.0f, 0.0f, blueTexure.width, blueTexure.height), new Vector2(0.5f, 0.5f));
+            whiteTexture.SetPixel(0, 0, Color.white);
+            whiteTexture.Apply();
+            GameObject.Find("TimeMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(whiteTexture, new Rect(0.0f, 0.0f, whiteTexture.width, whiteTexture.height), new Vector2(0.5f, 0.5f));
 
-            greenTexure.SetPixel(0, 0, Color.green);
-            greenTexure.Apply();
-            GameObject.Find("ClassicMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(greenTexure, new Rect(0.0f, 0.0f, greenTexure.width, greenTexure.height), new Vector2(0.5f, 0.5f));
+            greenTexture.SetPixel(0, 0, Color.green);
+            greenTexture.Apply();
+            GameObject.Find("ClassicMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(greenTexture, new Rect(0.0f, 0.0f, greenTexture.width, greenTexture.height), new Vector2(0.5f, 0.5f));
 
             showScoreScreen("Spinner_Game_Classic");
         }
         if (aButtonId == BUTTON_TIME)
         {
-            greenTexure.SetPixel(0, 0, Color.green);
-            greenTexure.Apply();
-            GameObject.Find("TimeMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(greenTexure, new Rect(0.0f, 0.0f, greenTexure.width, greenTexure.height), new Vector2(0.5f, 0.5f));
+            greenTexture.SetPixel(0, 0, Color.green);
+            greenTexture.Apply();
+            GameObject.Find("TimeMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(greenTexture, new Rect(0.0f, 0.0f, greenTexture.width, greenTexture.height), new Vector2(0.5f, 0.5f));
 
-            blueTexure.SetPixel(0, 0, Color.white);
-            blueTexure.Apply();
-            GameObject.Find("ClassicMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(blueTexure, new Rect(0.0f, 0.0f, blueTexure.width, blueTexure.height), new Vector2(0.5f, 0.5f));
+            whiteTexture.SetPixel(0, 0, Color.white);
+            whiteTexture.Apply();
+            GameObject.Find("ClassicMode").GetComponent<UnityEngine.UI.Button>().image.sprite = Sprite.Create(whiteTexture, new Rect(0.0f, 0.0f, whiteTexture.width, whiteTexture.height), new Vector2(0.5f, 0.5f));
 
             showScoreScreen("Spinner_Game_Time");
         }

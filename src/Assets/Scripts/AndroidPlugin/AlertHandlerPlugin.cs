@@ -409,11 +409,11 @@ public class AlertHandlerPlugin : MonoBehaviour
 			if(GameObject.Find (aGameObjectName).activeSelf == true)
 			{
 				
-				Texture2D Texture = Resources.Load (aFileWithPath) as Texture2D;
+				Texture2D texture = Resources.Load (aFileWithPath) as Texture2D;
 				
 				GameObject.Find (aGameObjectName).GetComponentInChildren<Image> ().sprite =
 
-					Sprite.Create(Texture, new UnityEngine.Rect (0, 0, Texture.width, Texture.height), new Vector2 (0.5f, 0.5f) );
+					Sprite.Create(texture, new UnityEngine.Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f) );
 				
 				
 			}
